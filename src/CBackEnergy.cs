@@ -1,0 +1,89 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Clear-screen energy bar that drains, then flashes and hands off to the clear mark.
+/// </summary>
+public class CBackEnergy : MonoBehaviour
+{
+	[SerializeField]
+	private Vector3 MaxSize;
+
+	private Vector3 Size_Up;
+
+	[SerializeField]
+	private Vector3 Size;
+
+	public bool isChargeFlag;
+
+	[Header("何フレームかけてエネルギー減らすか"), SerializeField]
+	public int DownFr;
+
+	[SerializeField, Header("溜まった後何秒光るか")]
+	public float Lighting;
+
+	private Color m_col;
+
+	private float Down;
+
+	private float timecount;
+
+	private static CClearMark mark;
+
+	private CRightMan man;
+
+	private Renderer r;
+
+	private bool isLightflag;
+
+	private void Start()
+	{
+		this.r = base.GetComponent<Renderer>();
+		this.r.material.EnableKeyword("_EMISSION");
+		this.m_col = this.r.material.color;
+		// Integer division first: DownFr 90 gives 1 second, and DownFr below 60 gives 0, making
+		// Size_Up infinite.
+		this.Down = (float)(this.DownFr / 60);
+		this.Size = (this.MaxSize = base.transform.localScale);
+		this.Size_Up = this.MaxSize / this.Down * -1f;
+		base.transform.localScale = new Vector3(this.MaxSize.x, this.MaxSize.y, 0f);
+		// Offset four times the depth to match the -4 rate used while draining.
+		base.transform.AddZ(-this.MaxSize.z * 4f);
+		this.Size.z = 0f;
+		CBackEnergy.mark = GameObject.Find("UI").transform.FindChild("Clear").GetComponent<CClearMark>();
+		this.man = GameObject.Find("black").GetComponent<CRightMan>();
+	}
+
+	private void Update()
+	{
+		if (!this.isChargeFlag)
+		{
+			this.Size.z += this.Size_Up.z * Time.deltaTime.SafeDeltaTime();
+			base.transform.localScale = this.Size;
+			base.transform.AddZ(this.Size_Up.z * -4f * Time.deltaTime.SafeDeltaTime());
+		}
+		// The size goes negative until it reaches -MaxSize.z.
+		if (this.Size.z <= -this.MaxSize.z)
+		{
+			this.isChargeFlag = true;
+		}
+		if (this.man.isMabatakiEndflag && !this.isLightflag)
+		{
+			this.isLightflag = true;
+		}
+		if (this.isLightflag && this.timecount <= this.Lighting)
+		{
+			this.r.material.SetColor("_EmissionColor", this.m_col * 100f * (this.Lighting - this.timecount));
+			this.timecount += Time.deltaTime.SafeDeltaTime();
+			Color col = this.m_col * 2f * (this.Lighting - this.timecount);
+			base.transform.SetY(0f);
+			// Destroys itself once the falling colour sum reaches 1.2 or less, starting the clear
+			// mark first.
+			if ((double)(col.r + col.g + col.b) <= 1.2)
+			{
+				CBackEnergy.mark.MoveStart();
+				UnityEngine.Object.Destroy(base.gameObject);
+			}
+		}
+	}
+}

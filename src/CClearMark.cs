@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves in from movey lower and moveangle rotated to its placed pose over movetime seconds of real
+/// time.
+/// </summary>
+public class CClearMark : MonoBehaviour
+{
+	private Vector3 Endpos;
+
+	private Vector3 Endangle;
+
+	private Vector3 Startpos;
+
+	private Vector3 Startangle;
+
+	[SerializeField]
+	private float movey;
+
+	[SerializeField]
+	private float moveangle;
+
+	[SerializeField]
+	private float movetime;
+
+	[SerializeField]
+	private bool startflag;
+
+	private float starttime;
+
+	private void Start()
+	{
+		this.Endpos = base.transform.position;
+		this.Endangle = base.transform.rotation.eulerAngles;
+		base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y - this.movey, base.transform.position.z);
+		base.transform.rotation = Quaternion.Euler(base.transform.rotation.eulerAngles.x, base.transform.rotation.eulerAngles.y, base.transform.rotation.eulerAngles.z - this.moveangle);
+		this.Startpos = base.transform.position;
+		this.Startangle = base.transform.rotation.eulerAngles;
+		// Real time is used, so the motion is unaffected by time scale. The clock starts here, not
+		// when the motion is enabled.
+		this.starttime = Time.realtimeSinceStartup;
+		SoundManager.Instance.PlayBGM(AUDIO_LIST.BGM_RESULT);
+	}
+
+	private void Update()
+	{
+		if (this.startflag)
+		{
+			// Lerp clamps, so the mark holds at the end pose after movetime.
+			base.transform.position = Vector3.Lerp(this.Startpos, this.Endpos, (Time.realtimeSinceStartup - this.starttime) / this.movetime);
+			base.transform.rotation = Quaternion.Euler(Vector3.Lerp(this.Startangle, this.Endangle, (Time.realtimeSinceStartup - this.starttime) / this.movetime));
+		}
+	}
+
+	public void MoveStart()
+	{
+	}
+}

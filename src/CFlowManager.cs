@@ -1,0 +1,379 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+
+/// <summary>
+/// The state of one grid cell: a speed and a bit mask of EDirect values.
+/// </summary>
+public struct SFlowVector
+{
+    public float speed;
+    public int direct;
+    public void InitDir()
+    {
+        speed = 0.0f;
+        direct = (int)EDirect.None;
+    }
+
+    public void SetFlowVector(float sp, int dir)
+    {
+        speed = sp;
+        direct = dir;
+    }
+
+    public void AddDir(EDirect dir)
+    {
+        direct = direct | (int)dir;
+    }
+    public void DelDir(int dir)
+    {
+        // Clears only the given bits. For example, with a mask of 0b0110, removing 0b0010 leaves
+        // 0b0100.
+        int rev = ~dir;
+        direct = direct & rev; 
+    }
+}
+
+/// <summary>
+/// Singleton that owns the 18x32 cell grid indexed [z, x], the list of flow tips, and the flows
+/// with no parent.
+/// </summary>
+public class CFlowManager : MonoBehaviour
+{
+    [SerializeField]
+    [Header("フロー")]
+    GameObject m_flowobj;
+    [Header("フローチップオブジェクト")]
+    [SerializeField]
+    GameObject m_flowtipobj;
+
+    [SerializeField]
+    SFlowVector[,] m_flowVec;
+    [SerializeField]
+    List<GameObject> m_FlowTips;
+    /// <summary>配置されてないフロー</summary>
+    List<GameObject> m_NoParentFlow;
+    [SerializeField]
+    [Header("尾までの割合")]
+    public float body = 0.8f;
+    [Header("パワー合成時の減衰率")]
+    [SerializeField]
+    public float addpow = 0.25f;
+    [SerializeField]
+    [Header("分裂時の減衰率")]
+    public float subpow = 0.8f;
+    [Header("分裂したら死ぬライン")]
+    [SerializeField]
+    public float delpow = 3.0f;
+    private static CFlowManager m_Instance = null;
+    /// <summary>
+    /// Returns null until Start has run on the manager.
+    /// </summary>
+    public static CFlowManager Instance()
+    {
+        if (m_Instance != null)
+            return m_Instance;
+        return null;
+    }
+
+    public GameObject AddFlow(CMass mass, float count, int dir, float speed, GameObject parent,int id)
+    {
+        // Speed is set only on an empty cell. Later flows only OR in their direction bits and keep
+        // the first speed.
+        if (m_flowVec[mass.m_z, mass.m_x].direct == (int)EDirect.None)
+        {
+            m_flowVec[mass.m_z, mass.m_x].SetFlowVector(speed, dir);
+        }
+        else
+        {
+            if ((dir & (int)EDirect.Bottom) != 0) m_flowVec[mass.m_z, mass.m_x].AddDir(EDirect.Bottom);
+            if ((dir & (int)EDirect.Top) != 0) m_flowVec[mass.m_z, mass.m_x].AddDir(EDirect.Top);
+            if ((dir & (int)EDirect.Left) != 0) m_flowVec[mass.m_z, mass.m_x].AddDir(EDirect.Left);
+            if ((dir & (int)EDirect.Right) != 0) m_flowVec[mass.m_z, mass.m_x].AddDir(EDirect.Right);
+        }
+
+        GameObject target = Instantiate(m_flowobj, CMass.GetPos(mass), transform.rotation) as GameObject;
+        if(target != null)
+        { 
+            target.transform.parent = transform;
+            // The flow checks for the goal inside Create, so its position must be set before this
+            // call.
+            target.GetComponent<CFlow>().Create(count, parent, dir,id);
+        }
+        return target;
+    }
+    /// <summary>
+    /// Clears the bits without checking for other flows. When no bits remain, speed is reset too,
+    /// which also ends CheckMassFlow for that cell.
+    /// </summary>
+    public void RemoveFlow(CMass mass, int dir)
+    {
+        if ((dir & (int)EDirect.Bottom) != 0)
+        {
+            m_flowVec[mass.m_z, mass.m_x].DelDir((int)EDirect.Bottom);
+        }
+        if ((dir & (int)EDirect.Top) != 0)
+        {
+            m_flowVec[mass.m_z, mass.m_x].DelDir((int)EDirect.Top);
+        }
+        if ((dir & (int)EDirect.Right) != 0)
+        {
+            m_flowVec[mass.m_z, mass.m_x].DelDir((int)EDirect.Right);
+        }
+        if ((dir & (int)EDirect.Left) != 0)
+        {
+            m_flowVec[mass.m_z, mass.m_x].DelDir((int)EDirect.Left);
+        }
+        if (m_flowVec[mass.m_z, mass.m_x].direct == (int)EDirect.None)
+        {
+            m_flowVec[mass.m_z, mass.m_x].InitDir();
+        }
+    }
+
+    /// <summary>
+    /// A bit is cleared only if at most one flow on the cell carries it, so a flow sharing a
+    /// direction with another does not remove the other's bit.
+    /// </summary>
+    public void DeleteFlow(CMass mass, int dir)
+    {
+        if ((dir & (int)EDirect.Bottom) != 0 && CheckMassFlowDir(mass, EDirect.Bottom))
+        {
+            m_flowVec[mass.m_z, mass.m_x].DelDir((int)EDirect.Bottom);
+        }
+        if ((dir & (int)EDirect.Top) != 0 && CheckMassFlowDir(mass, EDirect.Top))
+        {
+            m_flowVec[mass.m_z, mass.m_x].DelDir((int)EDirect.Top);
+        }
+        if ((dir & (int)EDirect.Right) != 0 && CheckMassFlowDir(mass, EDirect.Right))
+        {
+            m_flowVec[mass.m_z, mass.m_x].DelDir((int)EDirect.Right);
+        }
+        if ((dir & (int)EDirect.Left) != 0 && CheckMassFlowDir(mass, EDirect.Left))
+        {
+            m_flowVec[mass.m_z, mass.m_x].DelDir((int)EDirect.Left);
+        }
+        if (m_flowVec[mass.m_z, mass.m_x].direct == (int)EDirect.None)
+        {
+            m_flowVec[mass.m_z, mass.m_x].InitDir();
+        }
+    }
+    public void AddDir(CMass mass, EDirect dir)
+    {
+        m_flowVec[mass.m_z, mass.m_x].AddDir(dir);
+    }
+
+
+
+    // Use this for initialization
+    void Start()
+    {
+        m_Instance = this;
+        // The grid size is fixed at 18 rows (z) by 32 columns (x). Cells outside this range throw
+        // an exception.
+        m_flowVec = new SFlowVector[18, 32];
+        for (int i = 0; i < 18; i++)
+        {
+            for (int j = 0; j < 32; j++)
+            {
+                m_flowVec[i, j].InitDir();
+            }
+        }
+        m_FlowTips = new List<GameObject>();
+        m_NoParentFlow = new List<GameObject>();
+        // The tips that exist at start are taken from this object's children.
+        foreach (Transform child in transform)
+        {
+            m_FlowTips.Add(child.transform.gameObject);
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // The game-over check runs every frame once no tips remain, and the call repeats while the
+        // list stays empty.
+        if (m_FlowTips != null && m_FlowTips.Count == 0)
+        {
+            CGameManager.Instance().GameOver();
+        }
+    }
+
+    public bool CheckMassFlow(CMass chk)
+    {
+        if (m_flowVec[chk.m_z, chk.m_x].speed != 0)
+        {
+            return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Counts the distinct flows, by m_ID, on this cell that carry dir, from both the tip children
+    /// and the unparented flows. Returns true when the count is 0 or 1.
+    /// </summary>
+    public bool CheckMassFlowDir(CMass chk, EDirect dir)
+    {
+        int connect = 0;
+        List<GameObject> tmpConnect;
+        List<uint> connectFlows = new List<uint>();
+        uint tmpid;
+        bool tmpB;
+        for (int i = 0; i < m_FlowTips.Count; i++)
+        {
+            tmpConnect = m_FlowTips[i].GetComponent<CFlowTip>().ChkChild(chk);
+            if (tmpConnect != null)
+            {
+                for (int j = 0; j < tmpConnect.Count; j++)
+                {
+                    tmpB = true;
+                    if ((tmpConnect[j].GetComponent<CFlow>().m_direct & (int)dir) != 0)
+                    {
+                        tmpid = tmpConnect[j].GetComponent<CFlow>().m_ID;
+                        for (int k = 0; k < connectFlows.Count; k++)
+                        {
+                            if (connectFlows[k] == tmpid)
+                            {
+                                tmpB = false;
+                            }
+                        }
+                        if (tmpB)
+                        {
+                            connect++;
+                            connectFlows.Add(tmpid);
+                        }
+                    }
+                }
+            }
+        }
+
+        for (int i = 0; i < m_NoParentFlow.Count; i++)
+        {
+            tmpB = true;
+            // Destroyed flows compare equal to null in Unity, so stale entries are skipped rather
+            // than removed.
+            if (m_NoParentFlow[i] == null)
+            {
+                continue;
+            }
+            if ((chk.m_x == CMass.GetMassPoss(m_NoParentFlow[i].transform.position).m_x)  &&
+                (chk.m_z == CMass.GetMassPoss(m_NoParentFlow[i].transform.position).m_z) &&
+                (m_NoParentFlow[i].GetComponent<CFlow>().m_direct & (int)dir) != 0)
+            {
+                tmpid = m_NoParentFlow[i].GetComponent<CFlow>().m_ID;
+                for (int k = 0; k < connectFlows.Count; k++)
+                {
+                    if (connectFlows[k] == tmpid)
+                    {
+                        tmpB = false;
+                    }
+                }
+                if (tmpB)
+                {
+                    connect++;
+                    connectFlows.Add(tmpid);
+                }
+            }
+        }
+        if (connect > 1)
+        {
+            return false;
+        }
+        return true;
+    }
+
+    public SFlowVector GetFlowVec(CMass chk)
+    {
+        return m_flowVec[chk.m_z, chk.m_x];
+    }
+
+    public void AddFlowTip(GameObject go)
+    {
+        m_FlowTips.Add(go);
+    }
+    public void DelFlowTip(GameObject go)
+    {
+        m_FlowTips.Remove(go);
+    }
+
+    /// <summary>
+    /// Returns null, not an empty list, when no tip has a child on this cell.
+    /// </summary>
+    public List<GameObject> GetFlowTip(CMass mass)
+    {
+        List<GameObject> connect = null;
+        List<GameObject> returnValue = null;
+        for (int i = 0; i < m_FlowTips.Count; i++)
+        {
+            connect = m_FlowTips[i].GetComponent<CFlowTip>().ChkChild(mass);
+            if (connect != null)
+            {
+                if (returnValue == null)
+                {
+                    returnValue = new List<GameObject>();
+                }
+                returnValue.Add(m_FlowTips[i]);
+            }
+        }
+        return returnValue;
+    }
+
+    public void CreateFlowTips(CMass mass, EDirect dir,float power)
+    {
+        var obj = Instantiate(m_flowtipobj, CMass.GetPos(mass), transform.rotation) as GameObject;
+        obj.transform.parent = transform;
+        obj.transform.GetComponent<CFlowTip>().SetDirect(dir);
+        obj.transform.GetComponent<CFlowTip>().SetPower(power);
+        obj.name = "FlowTip";
+        m_FlowTips.Add(obj);
+    }
+
+    /// <summary>
+    /// Returns null when nothing is found. A flow attached to more than one tip can appear more
+    /// than once.
+    /// </summary>
+    public List<GameObject> GetMassFlowObj(CMass chk)
+    {
+        List<GameObject> connect;
+        List<GameObject> tmp = null;
+        if (m_FlowTips == null)
+        {
+            return tmp;
+        }
+
+        for (int i = 0; i < m_FlowTips.Count; i++)
+        {
+            connect = m_FlowTips[i].GetComponent<CFlowTip>().ChkChild(chk);
+            if (connect != null)
+            {
+                if (tmp == null)
+                {
+                    tmp = new List<GameObject>();
+                }
+                for (int j = 0; j < connect.Count; j++)
+                {
+                    tmp.Add(connect[j]);
+                }
+            }
+        }
+        return tmp;
+    }
+
+    /// <summary>
+    /// Null entries are dropped. Duplicates are not checked.
+    /// </summary>
+    public void AddNoParentFlow(List<GameObject> tmp)
+    {
+        for (int i = 0; i < tmp.Count; i++)
+        {
+            if (tmp[i] != null)
+            {
+                m_NoParentFlow.Add(tmp[i]);
+            }
+        }
+    }
+
+    public void DelNoParentFlow(GameObject tmp)
+    {
+        m_NoParentFlow.Remove(tmp);
+    }
+}
