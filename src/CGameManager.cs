@@ -6,7 +6,7 @@ public static class TimeExt {
 	/// Frames of 0.05 s or longer fall back to 1/60 s, so a hitch cannot throw pieces through walls
 	/// in one step.
 	/// </summary>
-	public static float SafeDeltaTime(float time) {
+	public static float SafeDeltaTime(this float time) {
 		if(time < 0.05f) return time;
 		return 1f/60f;
 	}

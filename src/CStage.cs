@@ -673,7 +673,7 @@ public class CStage : MonoBehaviour
         SoundManager.Instance.PlayBGM(AUDIO_LIST.BGM_GAME);
 
         CGameManager game = CGameManager.Instance();
-        CStageManager sta = CStageManager.Instance();
+        CStageManager.Instance();
         string str = CStageManager.GetStageName();
         // The stage name selects both the CSV layout and the XML data. The layout must be loaded
         // first, because the player and flows are placed on the blocks it creates.

@@ -76,7 +76,7 @@ public class SoundManager : MonoBehaviour {
 	
 	}
 	//SE鳴らす処理
-	public void PlaySE(AUDIO_LIST audionum,SE_PLAY_MODE mode)
+	public void PlaySE(AUDIO_LIST audionum,SE_PLAY_MODE mode = SE_PLAY_MODE.CHANNEL_NONE)
 	{
 		//ロードされてないやつはロードする
 		AudioClipInfo info = audioClips[(int)audionum];

@@ -1,0 +1,17 @@
+// Stand-in for UnityEngine.UI's Text and Image: plain holders of what the scripts set.
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+    }
+    public class Text : Graphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+    public class Image : Graphic
+    {
+        public float fillAmount = 1f;
+    }
+}
