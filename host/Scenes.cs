@@ -13,11 +13,15 @@ public static class Scenes
             // CBaseScene's Awake creates this once; it stays across scene loads.
             Engine.RegisterPrefab("FadeCamera", Engine.Prefab("FadeCamera")).Add<CFadeCamera>("m_isDontDestory", true);
             TitleScene.Prefabs();
+            GameScene.Prefabs();
+            StageSelectScene.Prefabs();
+            ResultScene.Prefabs();
+            TutorialScene.Prefabs();
         });
         Engine.RegisterScene(SCENE_LIST.SCENE_TITLE.GetSceneName(), TitleScene.Build);
-        Engine.RegisterScene(SCENE_LIST.SCENE_GAME.GetSceneName(), () => { });
-        Engine.RegisterScene(SCENE_LIST.SCENE_RESULT.GetSceneName(), () => { });
-        Engine.RegisterScene(SCENE_LIST.SCENE_STAGESELECT.GetSceneName(), () => { });
-        Engine.RegisterScene(SCENE_LIST.SCENE_TUTORIAL.GetSceneName(), () => { });
+        Engine.RegisterScene(SCENE_LIST.SCENE_GAME.GetSceneName(), GameScene.Build);
+        Engine.RegisterScene(SCENE_LIST.SCENE_RESULT.GetSceneName(), ResultScene.Build);
+        Engine.RegisterScene(SCENE_LIST.SCENE_STAGESELECT.GetSceneName(), StageSelectScene.Build);
+        Engine.RegisterScene(SCENE_LIST.SCENE_TUTORIAL.GetSceneName(), TutorialScene.Build);
     }
 }

@@ -16,8 +16,6 @@ public static class TitleScene
 
     public static void Build()
     {
-        Kit.Obj("TitleButton").Add<CTitleButton>();
-
         GameObject clearText = Kit.Obj("ClearText");
         Kit.Obj("Logo", null, 0, 3, 0).Add<MeshRenderer>();
         Kit.Obj("TitleEnergy", null, 6, 0, 0).Add<CTitleGauge>("text", clearText, "delay", 1f);
@@ -52,5 +50,9 @@ public static class TitleScene
         Kit.Obj("UVScroll").Add<MeshRenderer>().gameObject.Add<CUVScroll>();
         Kit.Obj("BackLiner").Add<CBackLinerEffect>();
         Kit.Obj("BackSCircle").Add<CBackSCircleEffect>("m_circle", s_circle, "m_min", new Vector3(-10, -5, 5), "m_max", new Vector3(10, 5, 10));
+
+        // Last, so that the energies and the flow see the Start press before its scene change
+        // starts the fade (which hides the pad from everyone after it).
+        Kit.Obj("TitleButton").Add<CTitleButton>();
     }
 }

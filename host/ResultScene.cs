@@ -1,0 +1,13 @@
+// ResultScene: the screen's scripts and the objects they look up or reach through serialized fields.
+using UnityEngine;
+
+public static class ResultScene
+{
+    public static void Prefabs()
+    {
+    }
+
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,13 @@
+// StageSelectScene: the screen's scripts and the objects they look up or reach through serialized fields.
+using UnityEngine;
+
+public static class StageSelectScene
+{
+    public static void Prefabs()
+    {
+    }
+
+    public static void Build()
+    {
+    }
+}
