@@ -17,9 +17,10 @@ public static class Scenes
             StageSelectScene.Prefabs();
             ResultScene.Prefabs();
             TutorialScene.Prefabs();
+            Extras.Prefabs();
         });
         Engine.RegisterScene(SCENE_LIST.SCENE_TITLE.GetSceneName(), TitleScene.Build);
-        Engine.RegisterScene(SCENE_LIST.SCENE_GAME.GetSceneName(), GameScene.Build);
+        Engine.RegisterScene(SCENE_LIST.SCENE_GAME.GetSceneName(), () => { GameScene.Build(); Extras.GameScene(); });
         Engine.RegisterScene(SCENE_LIST.SCENE_RESULT.GetSceneName(), ResultScene.Build);
         Engine.RegisterScene(SCENE_LIST.SCENE_STAGESELECT.GetSceneName(), StageSelectScene.Build);
         Engine.RegisterScene(SCENE_LIST.SCENE_TUTORIAL.GetSceneName(), TutorialScene.Build);

@@ -18,7 +18,7 @@ public class CFlowChecker : MonoBehaviour
         // must keep these names.
         if (m_flow == null)
         {
-            m_flow = GameObject.Find("Stage").transform.FindChild("Flows").transform.FindChild("FlowTip").gameObject;
+            m_flow = GameObject.Find("Stage/Flows/FlowTip");
         }
         else
         {

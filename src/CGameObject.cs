@@ -57,10 +57,10 @@ public class CGameObject
         //親がいたら親子認定
         if (parent)
         {
-            // pos is a world position, set after parenting.
             chaildGameObject.transform.parent = parent.transform;
-            chaildGameObject.transform.position = pos;
         }
+        // pos is a world position, set after parenting, with or without a parent.
+        chaildGameObject.transform.position = pos;
 
         //同じ名前のゲームオブジェクトを作成するため、名前をModelと同じにしておく
         chaildGameObject.name = module.name;

@@ -147,6 +147,9 @@ public class CPlayer : MonoBehaviour
             // The tutorial manager can end demo playback at any frame. After that, live pad input
             // takes over everywhere demo bits were read.
             m_isDEMO = m_TMana.IsGetDemoflag();
+            // One demo keyframe step a frame, taken before the frame's logic reads it.
+            m_TMana.UpdateDEMO();
+            DemoInit();
         }
 
         //ポーズ中以外(ポーズからすぐ復帰できないからTimeScale)

@@ -23,16 +23,16 @@ public class CStageSelectLines : MonoBehaviour {
 		for (int y = 0; y < 19; y++) {
 			for (int x = 0; x < 33; x++) {
 				if (y < 18) {
-					// The first row and first column pass the same cell twice, because there is no
-					// earlier neighbour.
-					if (y - 1 < 0) {
+					// A vertical line in the first column and a horizontal one in the first row pass the
+					// same cell twice, because there is no earlier neighbour.
+					if (x - 1 < 0) {
 						m_linesTate[y, x].SetState(m_blocks.GetLine(new CMass(y, x), new CMass(y, x)));
 					} else {
 						m_linesTate[y, x].SetState(m_blocks.GetLine(new CMass(y, x - 1), new CMass(y, x)));
 					}
 				}
 				if (x < 32) {
-					if (x - 1 < 0) {
+					if (y - 1 < 0) {
 						m_linesYoko[y, x].SetState(m_blocks.GetLine(new CMass(y, x), new CMass(y, x)));
 					} else {
 						m_linesYoko[y, x].SetState(m_blocks.GetLine(new CMass(y - 1, x), new CMass(y, x)));
@@ -54,7 +54,7 @@ public class CStageSelectLines : MonoBehaviour {
 					// horizontal lines at even y and odd x. For example, cell (2,3) gives a
 					// vertical line at (5,6), and CreateLine's /2 maps it back to index [2,3].
 					CreateLine(true, y * 2 + 1, x * 2);
-					if (y - 1 < 0) {
+					if (x - 1 < 0) {
 						m_linesTate[y, x].SetState(m_blocks.GetLine(new CMass(y, x), new CMass(y, x)));
 					} else {
 						m_linesTate[y, x].SetState(m_blocks.GetLine(new CMass(y, x - 1), new CMass(y, x)));
@@ -62,7 +62,7 @@ public class CStageSelectLines : MonoBehaviour {
 				}
 				if (x < 32) {
 					CreateLine(false, y * 2 , x * 2 +1);
-					if (x - 1 < 0) {
+					if (y - 1 < 0) {
 						m_linesYoko[y, x].SetState(m_blocks.GetLine(new CMass(y, x), new CMass(y, x)));
 					} else {
 						m_linesYoko[y, x].SetState(m_blocks.GetLine(new CMass(y - 1, x), new CMass(y, x)));

@@ -353,7 +353,7 @@ public class CTextController : MonoBehaviour {
 				return;
 			}
 
-			// While the game is stopped only input is read, so no line can advance or go back.
+			// While paused only input is read, so no line can advance or go back.
 			if( CGameManager.Instance().GameStopFlag ){	// ポーズとかおかしなことになったときようの
 
 				InputKey();

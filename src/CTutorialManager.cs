@@ -166,8 +166,10 @@ public class CTutorialManager : MonoBehaviour {
 	}
 
 	public bool NextTutorial(){
-		// False on the last state, so there is no next tutorial to flag.
+		// False on the last state, so there is no next tutorial to flag; the scenes after it fade
+		// in again.
 		if (tutorialstatenum >= state.Count-1){
+			CSceneChange.Instance.SetClosedflag(false);
 			return false;
 		}
 

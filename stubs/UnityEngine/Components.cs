@@ -53,7 +53,8 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public static Camera current { get { return null; } }
+        // Unity sets this while a camera renders; nothing renders here, so a test sets it (stand-in only).
+        public static Camera current { get; set; }
         public static Camera main { get { return GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>(); } }
         public float depth;
         public float fieldOfView = 60f;

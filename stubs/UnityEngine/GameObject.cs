@@ -22,6 +22,14 @@ namespace UnityEngine
             m_transform = (Transform)Attach(typeof(Transform), false);
             Engine.Register(this);
         }
+        // Unity's form: a RectTransform among the types becomes the object's transform (UI objects).
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            m_transform = (Transform)Attach(Array.IndexOf(components, typeof(RectTransform)) >= 0 ? typeof(RectTransform) : typeof(Transform), false);
+            Engine.Register(this);
+            foreach (Type t in components) if (t != typeof(RectTransform)) AddComponent(t);
+        }
 
         public Transform transform { get { return m_transform; } }
         public GameObject gameObject { get { return this; } }
