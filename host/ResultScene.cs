@@ -11,7 +11,7 @@ public static class ResultScene
     {
         // The clear animation: the capsules charge, the right man blinks and turns, the capsules flash
         // out and the clear mark (moving from its Start) settles.
-        Kit.Obj("Clear", Kit.Obj("UI"), 0, 3, 0).Add<CClearMark>("movey", 2f, "moveangle", 30f, "movetime", 1f, "startflag", true);
+        Kit.Obj("Clear", Kit.Obj("UI"), 0, 3, 0).Add<CClearMark>("movey", 2f, "moveangle", 30f, "movetime", 1f);
         foreach (string name in new[] { "BackEnergyL", "BackEnergyR" })
         {
             GameObject capsule = Kit.Obj(name, null, name == "BackEnergyL" ? -4 : 4, 0, 0);

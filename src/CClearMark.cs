@@ -54,5 +54,6 @@ public class CClearMark : MonoBehaviour
 
 	public void MoveStart()
 	{
+		this.startflag = true;
 	}
 }

@@ -423,7 +423,7 @@ public class CStage : MonoBehaviour
         }
 
         //オンオフの判定
-        for (int i = 1; i < STAGE_HEIGHT; i++)
+        for (int i = 0; i < STAGE_HEIGHT; i++)
         {
             for (int j = 0; j < STAGE_WIDTH; j++)
             {

@@ -237,13 +237,15 @@ public class GameSceneTests
         board.AddChangeBlocks(10, 3);     // top edge of row 5
         board.AddChangeBlocks(18, 25);    // top edge of row 9, column 12: the ActiveWall
         board.AddChangeBlocks(20, 25);
-        board.AddChangeBlocks(0, 5);      // the top edge of row 0 is never read
+        board.AddChangeBlocks(0, 5);      // the top edge of row 0, column 2
+        board.AddChangeBlocks(2, 5);
         board.UpdateStageData();
         Assert.True(Active(3, 1) && Active(4, 1));
         Assert.False(Active(2, 1) || Active(5, 1));
         Assert.False(Active(9, 12));
         Assert.True(Active(10, 11));
-        Assert.False(Active(0, 2) || Active(1, 2));
+        Assert.True(Active(0, 2));
+        Assert.False(Active(1, 2));
         Assert.False(board.GetTailVertex(new CVertex(3, 6)));   // the change set is cleared
     }
 

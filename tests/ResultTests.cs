@@ -24,6 +24,8 @@ public class ResultTests
         Assert.Equal("BGM_RESULT", play.Sounds[0]);
         Transform mark = GameObject.Find("UI/Clear").transform;
         play.Until(() => GameObject.Find("BackEnergyR") == null && GameObject.Find("Baiyouki") == null);
+        Assert.NotEqual(new Vector3(0, 3, 0), mark.position);
+        play.Frames(1);
         Assert.Equal(new Vector3(0, 3, 0), mark.position);
         Assert.Null(GameObject.Find("EnergyL"));
 
