@@ -354,7 +354,7 @@ public class CTextController : MonoBehaviour {
 			}
 
 			// While paused only input is read, so no line can advance or go back.
-			if( CGameManager.Instance().GameStopFlag ){	// ポーズとかおかしなことになったときようの
+			if( CGameManager.Instance().PauseFlag ){	// ポーズとかおかしなことになったときようの
 
 				InputKey();
 				return;
