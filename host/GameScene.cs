@@ -5,6 +5,8 @@ using UnityEngine;
 public static class GameScene
 {
     static readonly List<GameObject> s_blocks = new List<GameObject>();
+    /// <summary>The neon bar prefab that the line scripts and NeonCreate clone.</summary>
+    public static CNeon NeonModel;
     static GameObject s_line, s_flowTip, s_flow, s_flowObject, s_tale, s_marker, s_readyStr, s_goStr;
 
     public static void Prefabs()
@@ -43,8 +45,9 @@ public static class GameScene
         Block<CSwichBlock>(EBlockIdentity.ActiveSwitchBlock, true, true, false, true, true, true).Add<MeshRenderer>();
 
         // One border line; CStageLines clones its neon model.
+        NeonModel = Neon(Engine.Prefab("Neon"));
         s_line = Engine.Prefab("StageLine");
-        s_line.Add<CStageLines>("m_model", Neon(Engine.Prefab("Neon")), "m_roadAreaColor", Color.cyan, "m_tailColor", Color.magenta);
+        s_line.Add<CStageLines>("m_model", NeonModel, "m_roadAreaColor", Color.cyan, "m_tailColor", Color.magenta);
 
         // The flow tip with its four twist particles, its death effect, the trail cell it lays and the flow object.
         GameObject death = Engine.Prefab("FlowDeathEffect");

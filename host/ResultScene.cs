@@ -3,10 +3,6 @@ using UnityEngine;
 
 public static class ResultScene
 {
-    public static void Prefabs()
-    {
-    }
-
     public static void Build()
     {
         // The clear animation: the capsules charge, the right man blinks and turns, the capsules flash

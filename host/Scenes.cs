@@ -15,9 +15,6 @@ public static class Scenes
             TitleScene.Prefabs();
             GameScene.Prefabs();
             StageSelectScene.Prefabs();
-            ResultScene.Prefabs();
-            TutorialScene.Prefabs();
-            Extras.Prefabs();
         });
         Engine.RegisterScene(SCENE_LIST.SCENE_TITLE.GetSceneName(), TitleScene.Build);
         Engine.RegisterScene(SCENE_LIST.SCENE_GAME.GetSceneName(), () => { GameScene.Build(); Extras.GameScene(); });

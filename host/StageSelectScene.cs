@@ -32,9 +32,7 @@ public static class StageSelectScene
             s_blocks.Add(Engine.Prefab(((EBlockIdentity)i).ToString()).Add<CStageSelectBlock>("m_id", (EBlockIdentity)i,
                 "m_isHitFlow", flags[i, 0], "m_isHitPlayer", flags[i, 1], "m_isGoal", flags[i, 2], "m_canInvusuble", flags[i, 3], "m_isActive", flags[i, 4]));
 
-        GameObject neon = Engine.Prefab("Neon");
-        neon.Add<MeshRenderer>();
-        s_line = Engine.Prefab("Line").Add<CStageSelectLine>("m_model", neon.Add<CNeon>(), "m_outAreaColor", Color.white,
+        s_line = Engine.Prefab("Line").Add<CStageSelectLine>("m_model", GameScene.NeonModel, "m_outAreaColor", Color.white,
             "m_roadAreaColor", Color.cyan, "m_ikenaiBorderLineColor", Color.red, "m_ikenaiBorderRoadLineColor", Color.magenta);
 
         // The six groups, each with its "Str" label and the stage button it unfolds.

@@ -9,10 +9,6 @@ using State = CTutorialManager.EDEMO_KEYFRAMEID;
 
 public static class TutorialScene
 {
-    public static void Prefabs()
-    {
-    }
-
     public static void Build()
     {
         GameScene.Build();

@@ -27,8 +27,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
-        public float pitch = 1f;
         float m_until = -1f;
 
         public bool isPlaying { get { return m_until >= 0 && (loop || Time.realtimeSinceStartup < m_until); } }

@@ -23,21 +23,12 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, Vector2> m_offsets = new Dictionary<string, Vector2>();
         public Texture mainTexture;
-        public Material() { }
-        public Material(Material source)
-        {
-            foreach (var p in source.m_colors) m_colors[p.Key] = p.Value;
-            foreach (var p in source.m_offsets) m_offsets[p.Key] = p.Value;
-            mainTexture = source.mainTexture;
-        }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public void SetColor(string name, Color value) { m_colors[name] = value; }
         public Color GetColor(string name) { return m_colors.TryGetValue(name, out Color c) ? c : Color.white; }
-        public void SetTextureOffset(string name, Vector2 value) { m_offsets[name] = value; }
-        public Vector2 GetTextureOffset(string name) { return m_offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero; }
-        public Vector2 mainTextureScale = Vector2.one;
+        public void SetTextureOffset(string name, Vector2 value) { }
+        public Vector2 mainTextureScale = new Vector2(1, 1);
         public void EnableKeyword(string keyword) { }
     }
 
@@ -55,12 +46,7 @@ namespace UnityEngine
     {
         // Unity sets this while a camera renders; nothing renders here, so a test sets it (stand-in only).
         public static Camera current { get; set; }
-        public static Camera main { get { return GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>(); } }
         public float depth;
-        public float fieldOfView = 60f;
-        public float orthographicSize = 5f;
-        public bool orthographic;
-        public Color backgroundColor;
         public Rect rect = new Rect(0, 0, 1, 1);
         // No projection: screen space is the camera's local space, so the two calls invert each other.
         public Vector3 WorldToScreenPoint(Vector3 p) { return Quaternion.Inverse(transform.rotation) * (p - transform.position); }
@@ -71,8 +57,6 @@ namespace UnityEngine
     {
         public float startSize = 1f;
         public float startLifetime = 5f;
-        public float startSpeed = 5f;
-        public Color startColor = Color.white;
         public float playbackSpeed = 1f;
         public float emissionRate = 10f;
         // Plays on awake; a system that does not loop has particles until their lifetime ends.
@@ -90,19 +74,13 @@ namespace UnityEngine
         readonly Dictionary<string, object> m_params = new Dictionary<string, object>();
         public float speed = 1f;
         public void SetBool(string name, bool value) { m_params[name] = value; }
-        public bool GetBool(string name) { return m_params.TryGetValue(name, out object v) && (bool)v; }
         public void SetInteger(string name, int value) { m_params[name] = value; }
-        public int GetInteger(string name) { return m_params.TryGetValue(name, out object v) ? (int)v : 0; }
-        public void SetTrigger(string name) { m_params[name] = true; }
-        public void Play(string stateName) { }
     }
 
     public sealed class TextMesh : Component
     {
         public string text = "";
         public Color color = Color.white;
-        public float characterSize = 1f;
-        public int fontSize;
     }
 
     public sealed class GUITexture : Behaviour
@@ -111,16 +89,11 @@ namespace UnityEngine
         public Texture texture;
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-    public sealed class Canvas : Behaviour
-    {
-        public RenderMode renderMode;
-        public Camera worldCamera;
-    }
+    public sealed class Canvas : Behaviour { }
 
-    public class Collider : Component { public bool enabled = true; public bool isTrigger; }
+    public class Collider : Component { public bool enabled = true; }
     public sealed class BoxCollider : Collider { public Vector3 center; public Vector3 size = Vector3.one; }
-    public class Collider2D : Behaviour { public bool isTrigger; }
+    public class Collider2D : Behaviour { }
     public class Collision { public GameObject gameObject { get; internal set; } }
     public class Collision2D { public GameObject gameObject { get; internal set; } }
 }

@@ -87,8 +87,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         // Finds an active scene object by name, or by a "parent/child" path.
         public static GameObject Find(string name)
         {
@@ -105,13 +103,6 @@ namespace UnityEngine
                 }
                 if (match && (!name.StartsWith("/") || t.parent == null)) return go;
             }
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.SceneObjects())
-                if (go.activeInHierarchy && go.tag == tag) return go;
             return null;
         }
     }

@@ -18,31 +18,23 @@ namespace UnityEngine
         static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
         static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_prevKeys = new HashSet<KeyCode>();
-        static readonly HashSet<string> s_prevButtons = new HashSet<string>();
-        static string[] s_joysticks = new string[0];
 
         // ---- stand-in only: the host and the tests set the state ----
         public static void SetButton(string name, bool down) { if (down) s_buttons.Add(name); else s_buttons.Remove(name); }
         public static void SetAxis(string name, float value) { s_axes[name] = value; }
         public static void SetKey(KeyCode key, bool down) { if (down) s_keys.Add(key); else s_keys.Remove(key); }
-        public static void SetJoystickNames(params string[] names) { s_joysticks = names; }
-        public static void ReleaseAll() { s_buttons.Clear(); s_axes.Clear(); s_keys.Clear(); }
 
         internal static void EndFrame()
         {
             s_prevKeys.Clear(); s_prevKeys.UnionWith(s_keys);
-            s_prevButtons.Clear(); s_prevButtons.UnionWith(s_buttons);
         }
-        internal static void Reset() { ReleaseAll(); s_prevKeys.Clear(); s_prevButtons.Clear(); s_joysticks = new string[0]; }
+        internal static void Reset() { s_buttons.Clear(); s_axes.Clear(); s_keys.Clear(); s_prevKeys.Clear(); }
 
         // ---- Unity's calls ----
         public static bool GetButton(string name) { return s_buttons.Contains(name); }
-        public static bool GetButtonDown(string name) { return s_buttons.Contains(name) && !s_prevButtons.Contains(name); }
         public static float GetAxisRaw(string name) { return s_axes.TryGetValue(name, out float v) ? v : 0f; }
-        public static float GetAxis(string name) { return GetAxisRaw(name); }
         public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key) && !s_prevKeys.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !s_keys.Contains(key) && s_prevKeys.Contains(key); }
-        public static string[] GetJoystickNames() { return s_joysticks; }
+        public static string[] GetJoystickNames() { return new string[0]; }
     }
 }

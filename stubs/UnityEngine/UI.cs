@@ -8,10 +8,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
-    public class Image : Graphic
-    {
-        public float fillAmount = 1f;
-    }
+    public class Image : Graphic { }
 }
