@@ -21,7 +21,8 @@ public static class TitleScene
         Kit.Obj("TitleEnergy", null, 6, 0, 0).Add<CTitleGauge>("text", clearText, "delay", 1f);
 
         GameObject left = Kit.Obj("LChara", null, -6, 0, 0);
-        left.Add<CTitleLeftMan>();
+        // The title leaves about ten frames after the gauge fills, so the eyes light sooner.
+        left.Add<CTitleLeftMan>("startDelay", 0.05f);
         for (int i = 0; i < 2; i++)
         {
             GameObject eye = Kit.Obj("eye", left, i - 0.5f, 1, 0);

@@ -192,9 +192,8 @@ public class CFlowTip : MonoBehaviour {
 
 		// チップが画面外に出ると消える処理.
 		if(this.m_stage != null){
-			// The y test is satisfied whenever y is below 18, so in practice this removes a tip
-			// whose x leaves the 0..32 range at normal heights.
-			if((transform.position.x < 0 || transform.position.x > 32) && (transform.position.y < 0 || transform.position.y < 18)){
+			// The board's columns run along x (0..32) and its rows along z (0..-18).
+			if((transform.position.x < 0 || transform.position.x > 32) || (transform.position.z > 0 || transform.position.z < -18)){
 				Destroy();
 				return;
 			}

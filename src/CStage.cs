@@ -408,7 +408,7 @@ public class CStage : MonoBehaviour
     /// <summary>
     /// Scans each column downward and flips its switch state each time the route crosses a
     /// horizontal edge in that column. Every block below a crossing toggles against its wall
-    /// setting, and row 0 is never changed.
+    /// setting.
     /// </summary>
     public void UpdateStageData()
     {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Finds its two child "eye" objects and records when it was activated. A third "eye" child would
-/// overflow the array.
+/// Finds its two child "eye" objects and lights them startDelay seconds after it was activated. A
+/// third "eye" child would overflow the array.
 /// </summary>
 public class CTitleLeftMan : MonoBehaviour {
 
@@ -28,6 +28,14 @@ public class CTitleLeftMan : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+        // Lights both eyes once startDelay seconds have passed since OnActive.
+        if (isActive && Time.realtimeSinceStartup - starttime >= startDelay)
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                eye[i].LightOnEye();
+            }
+        }
 	}
 
     public void OnActive()

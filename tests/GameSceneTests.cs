@@ -312,6 +312,20 @@ public class GameSceneTests
     }
 
     [Fact]
+    public void AFlowTipSentUpOffTheTopEdgeIsRemovedAndLaysNoTrailOnAMirroredRow()
+    {
+        Play play = Stage(1, 0);
+        CFlowManager manager = CFlowManager.Instance();
+        CFlowTip main = Tips.Single();
+        manager.CreateFlowTips(new CMass(1, 20), EDirect.Top, 10f);
+        play.Frames(1);
+        CFlowTip up = Tips.Single(t => t != main);
+        play.Until(() => up == null, 6);
+        Assert.Equal((int)EDirect.Top, manager.GetFlowVec(new CMass(0, 20)).direct);
+        Assert.Equal((int)EDirect.None, manager.GetFlowVec(new CMass(1, 20)).direct);
+    }
+
+    [Fact]
     public void DeleteFlowKeepsADirectionThatAnotherFlowOnTheCellStillCarries()
     {
         Play play = Stage(1, 0);

@@ -18,6 +18,12 @@ public class TitleTests
         Assert.Equal(new[] { "SE_RETURN", "SE_CHANGESEEN" }, play.Sounds.Skip(2).Take(2));
         play.Until(() => Play.Field<int>(gauge, "cnt") == 3, 1f);
         Assert.Equal("TitleScene", Application.loadedLevelName);
+
+        // The left character's eyes light before the stage select loads.
+        Renderer[] eyes = GameObject.Find("LChara").GetComponentsInChildren<Renderer>();
+        Assert.All(eyes, eye => Assert.Equal(Color.white, eye.material.GetColor("_Color")));
+        play.Until(() => eyes.All(eye => eye.material.GetColor("_Color") == Color.black) || Application.loadedLevelName != "TitleScene", 1f);
+        Assert.Equal("TitleScene", Application.loadedLevelName);
         play.WaitScene("StageSelect");
         Assert.Empty(Engine.Errors);
     }
