@@ -109,7 +109,6 @@ public static class GameScene
         Kit.Obj("GameOver", menu);
         Kit.Obj("Pause", menu);
         Kit.Obj("Return", menu);
-        Kit.Obj("MenuCursol", manager).Add<CMenuCursol>();
         Kit.Obj("UICamera", manager, 0, 100, 0).Add<Camera>();
 
         GameObject camera = Kit.Obj("MainCamera", null, 16, 30, -9);
@@ -129,6 +128,8 @@ public static class GameScene
             "m_marker", s_marker, "m_camera", mainCamera);
         stage.Add<CStage>("m_flowObject", s_flowObject, "m_player", cplayer, "m_vertex", s_line.GetComponent<CStageLines>(),
             "m_blockList", new List<GameObject>(s_blocks));
+        // After the player, so that the press that ends the pause does not reach it in the same frame.
+        Kit.Obj("MenuCursol", manager).Add<CMenuCursol>();
 
         // The energies fly to Energy; the gauge fills beside the Tank.
         Kit.Obj("Energy", null, 20, 100, 5);

@@ -80,6 +80,7 @@ public class GameSceneTests
             Assert.Equal("SE_CANCEL", play.Sounds.Last());
             Assert.False(pauseText.activeSelf);
             Assert.Equal(1f, Time.timeScale);
+            Assert.Equal("IsNormal", Play.Field<object>(Player, "m_mode").ToString());   // the press only resumes
         }
         string[] scenes = { "GameScene", "StageSelect", "TitleScene" };
         for (int entry = 1; entry <= 3; entry++)
@@ -110,6 +111,23 @@ public class GameSceneTests
         play.Until(() => play.Scenes.Count == 2, 5);
         Assert.Equal("GameScene", play.Scenes[1]);
         Assert.Empty(Engine.Errors);
+    }
+
+    // ---- job 13: the effects ----
+
+    [Fact]
+    public void ADeadTipsDeathEffectIsRemovedOnceItsParticlesEnd()
+    {
+        Play play = Stage(1, 0);
+        Board.ChangeInstance((int)EBlockIdentity.ActiveWall, 9, 4);
+        Tips.Single().SetPower(3f);
+        play.Until(() => play.Sounds.Contains("SE_SHOUMETSU"), 10);
+        GameObject effect = GameObject.Find("FlowDeathEffect(Clone)");
+        Assert.NotNull(effect);
+        play.Seconds(0.9f);
+        Assert.True(effect != null);
+        play.Seconds(0.2f);
+        Assert.True(effect == null);
     }
 
     // ---- issue 6, job 4: the gimmicks ----

@@ -98,10 +98,11 @@ namespace UnityEngine
             return go;
         }
 
-        // Unity's serialization rules: public or [SerializeField] instance fields of serializable types.
+        // Unity's serialization rules: public or [SerializeField] instance fields of serializable types,
+        // the engine's own components' settings included.
         internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
-            for (Type t = type; t != null && t != typeof(object) && t.Namespace != "UnityEngine"; t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsNotSerialized && !f.IsInitOnly && Serializable(f.FieldType))
                         yield return f;
