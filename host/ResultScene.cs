@@ -33,9 +33,9 @@ public static class ResultScene
         left.Add<Animator>();
         left.Add<CLeftMan>("Eye", leftEyes, "MabatakiStartTime", 0.3f, "MabatakiTime", 0.1f, "MabatakiDelay", 0.4f, "MabatakiMax", 2, "RandomMabataki", 600);
         Kit.Obj("Baiyouki").Add<CBaiyouki>();
-        // The bars' y scale is negative: they drain up to 0 over DownFr frames, then go.
-        Kit.Obj("EnergyL", null, -2, 0, 0).Add<CEnergyL>("DownFr", 60).transform.localScale = new Vector3(1, -1, 1);
-        Kit.Obj("EnergyR", null, 2, 0, 0).Add<CEnergyR>("DownFr", 60).transform.localScale = new Vector3(1, -1, 1);
+        // The bars shrink to 0 over DownFr frames, then go.
+        Kit.Obj("EnergyL", null, -2, 0, 0).Add<CEnergyL>("DownFr", 60);
+        Kit.Obj("EnergyR", null, 2, 0, 0).Add<CEnergyR>("DownFr", 60);
 
         // Both answer Start and the first to update wins: its ChangeScene starts the fade, and during a
         // fade CPadManeger reports no trigger to the other. CResultButton is built first, so Start goes

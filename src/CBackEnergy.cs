@@ -41,9 +41,8 @@ public class CBackEnergy : MonoBehaviour
 		this.r = base.GetComponent<Renderer>();
 		this.r.material.EnableKeyword("_EMISSION");
 		this.m_col = this.r.material.color;
-		// Integer division first: DownFr 90 gives 1 second, and DownFr below 60 gives 0, making
-		// Size_Up infinite.
-		this.Down = (float)(this.DownFr / 60);
+		// DownFr frames at 60 frames a second, in seconds.
+		this.Down = this.DownFr / 60f;
 		this.Size = (this.MaxSize = base.transform.localScale);
 		this.Size_Up = this.MaxSize / this.Down * -1f;
 		base.transform.localScale = new Vector3(this.MaxSize.x, this.MaxSize.y, 0f);

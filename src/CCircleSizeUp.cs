@@ -49,7 +49,8 @@ public class CCircleSizeUp : MonoBehaviour
         else
         {
             // The object is destroyed one frame after timer reaches life, so the fade finishes at
-            // fully dark.
+            // fully dark. Its own material instance goes with it.
+            Destroy(r.material);
             Destroy(gameObject);
         }
     }

@@ -35,9 +35,9 @@ public class CClearMark : MonoBehaviour
 		base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y - this.movey, base.transform.position.z);
 		base.transform.rotation = Quaternion.Euler(base.transform.rotation.eulerAngles.x, base.transform.rotation.eulerAngles.y, base.transform.rotation.eulerAngles.z - this.moveangle);
 		this.Startpos = base.transform.position;
-		this.Startangle = base.transform.rotation.eulerAngles;
-		// Real time is used, so the motion is unaffected by time scale. The clock starts here, not
-		// when the motion is enabled.
+		// Taken from Endangle, not read back (that gives 0..360), so the lerp turns the short moveangle.
+		this.Startangle = new Vector3(this.Endangle.x, this.Endangle.y, this.Endangle.z - this.moveangle);
+		// Real time is used, so the motion is unaffected by time scale. MoveStart restarts the clock.
 		this.starttime = Time.realtimeSinceStartup;
 		SoundManager.Instance.PlayBGM(AUDIO_LIST.BGM_RESULT);
 	}
@@ -55,5 +55,6 @@ public class CClearMark : MonoBehaviour
 	public void MoveStart()
 	{
 		this.startflag = true;
+		this.starttime = Time.realtimeSinceStartup;
 	}
 }

@@ -19,8 +19,8 @@ public class CEnergyL : MonoBehaviour
 
 	private void Start()
 	{
-		// Integer division: DownFr below 60 gives 0 and an infinite rate.
-		this.Down = (float)(this.DownFr / 60);
+		// DownFr frames at 60 frames a second, in seconds.
+		this.Down = this.DownFr / 60f;
 		this.Size = base.transform.localScale;
 		this.Size_Down = this.Size / this.Down;
 	}
@@ -33,9 +33,8 @@ public class CEnergyL : MonoBehaviour
 			base.transform.localScale = this.Size;
 			base.transform.AddX(this.Size_Down.y * Time.deltaTime.SafeDeltaTime());
 		}
-		// The destroy check is y at or above zero, so a positive starting scale destroys the bar
-		// on the first frame.
-		if (this.Size.y >= 0f)
+		// Destroyed once y has shrunk to zero.
+		if (this.Size.y <= 0f)
 		{
 			this.isChargeFlag = true;
 			UnityEngine.Object.Destroy(base.gameObject);

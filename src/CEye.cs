@@ -101,8 +101,7 @@ public class CEye : MonoBehaviour {
 	//色を白
 	public void LightOffEye(){
 		if (r != null) {
-			// Color channels run 0 to 1, so 255 is far above full white.
-			r.material.SetColor ("_Color", new Color (255f, 255f, 255f));
+			r.material.SetColor ("_Color", new Color (1f, 1f, 1f));
 		}
 	}
 

@@ -24,9 +24,11 @@ public class ResultTests
         Assert.Equal("BGM_RESULT", play.Sounds[0]);
         Transform mark = GameObject.Find("UI/Clear").transform;
         play.Until(() => GameObject.Find("BackEnergyR") == null && GameObject.Find("Baiyouki") == null);
-        Assert.NotEqual(new Vector3(0, 3, 0), mark.position);
-        play.Frames(1);
-        Assert.Equal(new Vector3(0, 3, 0), mark.position);
+        // The mark moves in from the capsules' end, turning the short 30 degrees back to 0.
+        play.Frames(30);
+        Assert.InRange(mark.position.y, 1.9f, 2.1f);
+        Assert.InRange(mark.rotation.eulerAngles.z, 340f, 350f);
+        play.Until(() => mark.position == new Vector3(0, 3, 0));
         Assert.Null(GameObject.Find("EnergyL"));
 
         play.Press("da");
@@ -36,6 +38,28 @@ public class ResultTests
         play.Press('j');
         play.WaitScene("GameScene");
         Assert.Equal("/Stage/Stage1_2", CStageManager.GetStageName());
+    }
+
+    [Fact]
+    public void TheBarsShrinkOverTheirDownFrFrames()
+    {
+        var play = Result(1, 0);
+        Transform left = GameObject.Find("EnergyL").transform, right = GameObject.Find("EnergyR").transform;
+        Engine.Set(left.GetComponent<CEnergyL>(), "DownFr", 30);
+        Engine.Set(right.GetComponent<CEnergyR>(), "DownFr", 30);
+        play.Frames(15);
+        Assert.Equal(0.5f, left.localScale.y, 3);
+        Assert.Equal(0.5f, right.localScale.y, 3);
+        play.Frames(15);
+        Assert.Null(GameObject.Find("EnergyL"));
+        Assert.Null(GameObject.Find("EnergyR"));
+
+        // The capsules drain over DownFr 90 frames: 1.5 seconds.
+        var capsule = GameObject.Find("BackEnergyL").GetComponent<CBackEnergy>();
+        play.Frames(45);
+        Assert.False(capsule.isChargeFlag);
+        play.Frames(46);
+        Assert.True(capsule.isChargeFlag);
     }
 
     [Theory]
