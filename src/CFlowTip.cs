@@ -753,9 +753,9 @@ public class CFlowTip : MonoBehaviour {
 		List<GameObject> ret = null;
 		for (int i = 0; i < m_child.Count; i++) {
 			if(m_child[i] == null){
-				// Removing during the forward loop shifts the next item into this index, and the
-				// following increment skips it in this pass.
+				// Removing shifts the next item into this index, so the index steps back to check it.
 				m_child.Remove(m_child[i]);
+				i--;
 				continue;
 			}
 

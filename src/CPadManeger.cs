@@ -254,7 +254,7 @@ public class CPadManeger : MonoBehaviour {
         if (CSceneChange.Instance.isFadeFlag) {
             return false;
         }
-        return Input.GetButton("Button" + button);
+        return Input.GetButtonDown("Button" + button);
     }
     public static bool GetRawButton(int button) {
         if (m_instance == null) {

@@ -28,6 +28,7 @@ public class CPlayerCursol : MonoBehaviour
 		r.material.EnableKeyword ("_EMISSION");
 		r.material.SetColor ("_EmissionColor", new Color(0.6f, 0.0f, 0.0f));
         m_timer = m_changeTime / 2.0f;
+        m_min = transform.localPosition.y;
 	}
 
     public void SetCursorColor(Color color)
@@ -58,6 +59,8 @@ public class CPlayerCursol : MonoBehaviour
             {
                 m_timer -= nowspeed;
             }
+            // Bobs over the player, between m_min and m_height above it.
+            transform.localPosition = new Vector3(transform.localPosition.x, m_min + m_height * m_timer / m_changeTime, transform.localPosition.z);
         }
     }
 }

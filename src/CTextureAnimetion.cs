@@ -29,6 +29,7 @@ public class CTextureAnimetion : MonoBehaviour {
 	}
 	//テクスチャを次のインデックスへ移る
 	private void UpdateIndex() {
+		gameObject.GetComponent<GUITexture>().texture = m_texture[m_index];
 		//次のインデックスへ行くフレーム数か
 		if(time[m_index] > m_timer) {
 			// time needs at least as many entries as m_texture, because it is indexed by the same
@@ -42,8 +43,6 @@ public class CTextureAnimetion : MonoBehaviour {
 
 	//テクスチャを次のに変更する
 	private int GetNextIndex() {
-		//テクスチャを変更する
-		gameObject.GetComponent<GUITexture>().texture = m_texture[m_index];
 		//ループしないなら
 		if (!isLoop) {
 			// Without looping, the index stops at the last texture.

@@ -30,7 +30,7 @@ public class CWarpPortal : CBaseBlock
 		particleSystem.transform.position = pos;
 		particleSystem.name = "particle";
 		particleSystem.transform.parent = base.transform;
-		UnityEngine.Object.Destroy(particleSystem, time);
+		UnityEngine.Object.Destroy(particleSystem.gameObject, time);
 	}
 
 	/// <summary>

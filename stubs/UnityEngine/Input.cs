@@ -15,6 +15,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<string> s_buttons = new HashSet<string>();
+        static readonly HashSet<string> s_prevButtons = new HashSet<string>();
         static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
         static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_prevKeys = new HashSet<KeyCode>();
@@ -27,11 +28,13 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             s_prevKeys.Clear(); s_prevKeys.UnionWith(s_keys);
+            s_prevButtons.Clear(); s_prevButtons.UnionWith(s_buttons);
         }
-        internal static void Reset() { s_buttons.Clear(); s_axes.Clear(); s_keys.Clear(); s_prevKeys.Clear(); }
+        internal static void Reset() { s_buttons.Clear(); s_prevButtons.Clear(); s_axes.Clear(); s_keys.Clear(); s_prevKeys.Clear(); }
 
         // ---- Unity's calls ----
         public static bool GetButton(string name) { return s_buttons.Contains(name); }
+        public static bool GetButtonDown(string name) { return s_buttons.Contains(name) && !s_prevButtons.Contains(name); }
         public static float GetAxisRaw(string name) { return s_axes.TryGetValue(name, out float v) ? v : 0f; }
         public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key) && !s_prevKeys.Contains(key); }
