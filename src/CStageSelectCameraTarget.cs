@@ -27,17 +27,17 @@ public class CStageSelectCameraTarget : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        m_fistPos = transform.position;
+        m_fistPos = m_poss[0];
         // m_poss must hold at least one point, since entry 0 is the starting position and
         // Random.Range(0, Count) needs a non-empty list.
         transform.position = m_poss[0];
         m_target = m_poss[Random.Range(0, m_poss.Count)];
-        m_direct = this.transform.position - m_target;
+        m_direct = m_target - this.transform.position;
         m_direct.Normalize();
-        // The heading comes from the vector pointing from the target back to this object. Atan2
-        // takes (z, x), so the angle is measured in the XZ plane.
-        m_targetAngle = Mathf.Rad2Deg * Mathf.Atan2(m_direct.z, m_direct.x);
-        transform.Rotate(new Vector3(0, 1, 0), m_targetAngle);
+        // The heading is the yaw of the vector from this object to the target: Atan2 takes (x, z),
+        // so 0 faces +Z, as local Z is the way Translate moves.
+        m_targetAngle = Mathf.Rad2Deg * Mathf.Atan2(m_direct.x, m_direct.z);
+        transform.rotation = Quaternion.Euler(0, m_targetAngle, 0);
         m_camera.SetAngle(m_targetAngle);
     }
 
@@ -50,13 +50,14 @@ public class CStageSelectCameraTarget : MonoBehaviour
         if (GetHitTarget())
         {
             transform.position = m_target;
+            m_fistPos = m_target;
             // The next target can be the same point just reached, which gives a zero direction and
             // an angle of 0.
             m_target = m_poss[Random.Range(0, m_poss.Count)];
-            m_direct = this.transform.position - m_target;
+            m_direct = m_target - this.transform.position;
             m_direct.Normalize();
-            m_targetAngle = Mathf.Rad2Deg * Mathf.Atan2(m_direct.z, m_direct.x);
-            transform.Rotate(new Vector3(0, 1, 0), m_targetAngle);
+            m_targetAngle = Mathf.Rad2Deg * Mathf.Atan2(m_direct.x, m_direct.z);
+            transform.rotation = Quaternion.Euler(0, m_targetAngle, 0);
             m_camera.SetAngle(m_targetAngle);
         }
         // The camera angle is set again every frame so the camera holds the current heading even
@@ -67,20 +68,21 @@ public class CStageSelectCameraTarget : MonoBehaviour
     public void Change()
     {
         transform.position = m_target;
+        m_fistPos = m_target;
         m_target = m_poss[Random.Range(0, m_poss.Count)];
-        m_direct = this.transform.position - m_target;
+        m_direct = m_target - this.transform.position;
         m_direct.Normalize();
-        m_targetAngle = Mathf.Rad2Deg * Mathf.Atan2(m_direct.z, m_direct.x);
-        transform.Rotate(new Vector3(0, 1, 0), m_targetAngle);
+        m_targetAngle = Mathf.Rad2Deg * Mathf.Atan2(m_direct.x, m_direct.z);
+        transform.rotation = Quaternion.Euler(0, m_targetAngle, 0);
         m_camera.SetAngle(m_targetAngle);
     }
 
     private bool GetHitTarget()
     {
-        // Arrival is checked per axis as a distance from the first position. The leg ends as soon
-        // as either X or Z would pass the target's offset on the next step.
-        if (Mathf.Abs(m_target.x - m_fistPos.x) < Mathf.Abs(transform.position.x - m_fistPos.x + m_direct.x * m_speed) ||
-            Mathf.Abs(m_target.z - m_fistPos.z) < Mathf.Abs(transform.position.z - m_fistPos.z + m_direct.z * m_speed))
+        // Arrival is checked as a distance from the leg's first position. The leg ends as soon as
+        // the next step would pass the target's distance; a per-axis test would end a leg along X
+        // or Z at once on the rounding of the other axis.
+        if ((m_target - m_fistPos).magnitude < (transform.position - m_fistPos + m_direct * m_speed).magnitude)
         {
             return true;
         }

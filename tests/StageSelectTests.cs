@@ -149,4 +149,25 @@ public class StageSelectTests
         Assert.Equal(EStageVertex.RoadArea, Play.Field<EStageVertex>(Play.Field<CStageSelectLine[,]>(lines, "m_linesTate")[0, 2], "m_state"));
         Assert.Equal(EStageVertex.RoadArea, Play.Field<EStageVertex>(Play.Field<CStageSelectLine[,]>(lines, "m_linesYoko")[2, 0], "m_state"));
     }
+
+    [Fact]
+    public void TheBackgroundCameraTargetWalksEachLegToItsPointAndFacesIt()
+    {
+        Select();
+        var target = Object.FindObjectOfType<CStageSelectCameraTarget>();
+        var camera = Play.Field<CGameCamera>(target, "m_camera");
+        int arrivals = 0;
+        for (int i = 0; i < 1800; i++)
+        {
+            Vector3 from = target.transform.position, to = Play.Field<Vector3>(target, "m_target");
+            Engine.Step(1f / 60f);
+            Vector3 now = target.transform.position;
+            // A step of m_speed nearer the leg's point, or on to it when the next step would pass it.
+            Assert.True((now - from).magnitude <= 0.4001f, "jumped from " + from + " to " + now);
+            if (now == to) arrivals++;
+            else Assert.True((to - now).magnitude < (to - from).magnitude, "walked away from " + to + " at " + now);
+            Assert.Equal(target.transform.eulerAngles.y, Mathf.Repeat(camera.m_angle, 360), 2);
+        }
+        Assert.True(arrivals >= 10, arrivals + " arrivals");
+    }
 }
