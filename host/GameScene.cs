@@ -146,7 +146,7 @@ public static class GameScene
         GameObject readyGo = Kit.Obj("ReadyGoBack", null, 0, 100, 0);
         readyGo.Add<CReadyGoBack>("m_ready", new[] { s_readyStr.GetComponent<CReadyStr>(), s_readyStr.GetComponent<CReadyStr>() },
             "m_go", s_goStr.GetComponent<CGoStr>(), "m_ue", Neon(Kit.Obj("Ue", readyGo, 0, 1, 0)),
-            "m_shita", Neon(Kit.Obj("Shita", readyGo, 0, -1, 0)), "m_instancelist", new List<GameObject>(), "m_fadeEndTime", 10);
+            "m_shita", Neon(Kit.Obj("Shita", readyGo, 0, -1, 0)), "m_instancelist", new List<GameObject>());
 
         // A background block sliding between two points.
         Kit.Obj("LerpBlock").Add<CLerpBlock>("m_points", new List<Vector3> { new Vector3(-2, -1, -4), new Vector3(-2, -1, -14) },

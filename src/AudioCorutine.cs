@@ -23,8 +23,8 @@ public class AudioCorutine : MonoBehaviour {
 	public void PlayAudio(AudioClip audio)
 	{
 		ac = audio;
-		// source is set in Start, so calling this on the frame the component is added finds it
-		// null.
+		// Found here too: this may be called on the frame the component is added, before Start.
+		source = GetComponent<AudioSource> ();
 		source.PlayOneShot(ac);
 		StartCoroutine ("AutoStop", ac.length);
 	}

@@ -101,10 +101,9 @@ public class CFlow : MonoBehaviour
     /// </summary>
     public void SetHalfLife()
     {
-        // This sets a new total life from the remaining time. For example, with life 10 and time 4
-        // it becomes 5, which is not less than the 4 already used, so deletion happens on the next
-        // frame.
-        m_life = (m_life - m_time) / 1.2f;
+        // Only the remaining time is shortened. For example, with life 10 and time 4 the 6 left
+        // become 5, so the new life is 9.
+        m_life = m_time + (m_life - m_time) / 1.2f;
     }
 
     /// <summary>

@@ -3,6 +3,9 @@ using UnityEngine;
 public class CFlowDeathEffect : MonoBehaviour
 {
     ParticleSystem ps;
+    // Particles show only once the system has run and any start delay is over, so a count of 0
+    // ends the effect only after some have shown.
+    bool m_isEmitted = false;
     // Use this for initialization
     void Start()
     {
@@ -13,7 +16,11 @@ public class CFlowDeathEffect : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (ps != null && ps.particleCount == 0)
+        if (ps != null && ps.particleCount > 0)
+        {
+            m_isEmitted = true;
+        }
+        if (ps != null && m_isEmitted && ps.particleCount == 0)
         {
             Destroy(gameObject);
         }

@@ -51,7 +51,7 @@ public class CReadyGoBack : MonoBehaviour
 
     [SerializeField]
     [Header("何秒で始まるか")]
-    private int m_fadeEndTime = 60;
+    private int m_fadeEndTime = 10;
 
     [SerializeField]
     [Header("スタート色")]
@@ -118,7 +118,7 @@ public class CReadyGoBack : MonoBehaviour
         }
 
         // Ready is created at m_fadeEndTime and given m_readyTime minus m_fadeEndTime frames; with
-        // both at 60 that length is zero.
+        // 10 and 60 that is 50 frames.
         if(m_fadeEndTime == m_timer)
         {
             CreateReady();

@@ -554,9 +554,8 @@ public class CStage : MonoBehaviour
 
     public void ChangeInstance(int id,int y, int x)
     {
-        // This destroys the CBaseBlock component, not its GameObject, so the old object stays in
-        // the scene.
-        Destroy(m_blocks[y, x]);
+        // The old block's whole object goes, not only its CBaseBlock.
+        Destroy(m_blocks[y, x].gameObject);
         CreateBlock(id,y, x);
     }
 

@@ -80,12 +80,12 @@ public class NeonCreate : MonoBehaviour
                 {
                     // An edge stays lit if either cell beside it is active; it is switched off
                     // only when both sides are inactive or outside the board.
-                    if (j == HEIGHT-1 || m_stage.GetMassActive(new CMass(HEIGHT - 1 - (j - 1), i)) == false)
+                    if (j == 0 || m_stage.GetMassActive(new CMass(HEIGHT - 1 - (j - 1), i)) == false)
                     {
                         NeonYoko[j, i].GetComponent<CNeon>().OffNeon();
                     }
 
-                    if (j == 0 || m_stage.GetMassActive(new CMass(HEIGHT - 1 - (j + 1), i)) == false)
+                    if (j == HEIGHT-1 || m_stage.GetMassActive(new CMass(HEIGHT - 1 - (j + 1), i)) == false)
                     {
                         NeonYoko[j + 1, i].GetComponent<CNeon>().OffNeon();
                     }

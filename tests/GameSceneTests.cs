@@ -130,6 +130,22 @@ public class GameSceneTests
         Assert.True(effect == null);
     }
 
+    [Fact]
+    public void ReadyShowsAfterTheFadeAndGoFollowsWhenItEnds()
+    {
+        var play = new Play();
+        CStageManager.Instance();
+        CStageManager.SetStage(1, 0);
+        CSceneChange.Instance.ChangeScene(SCENE_LIST.SCENE_GAME, 1);
+        play.WaitScene("GameScene");
+        play.Until(() => play.Sounds.Contains("SE_READY"), 3);
+        Assert.DoesNotContain("SE_GOOO", play.Sounds);
+        play.Seconds(0.5f);
+        Assert.InRange(GameObject.Find("Ready").GetComponent<TextMesh>().color.a, 0.1f, 0.9f);
+        play.Until(() => play.Sounds.Contains("SE_GOOO"), 3);
+        Assert.Empty(Engine.Errors);
+    }
+
     // ---- issue 6, job 4: the gimmicks ----
 
     [Fact]
@@ -265,6 +281,28 @@ public class GameSceneTests
         Assert.True(Active(0, 2));
         Assert.False(Active(1, 2));
         Assert.False(board.GetTailVertex(new CVertex(3, 6)));   // the change set is cleared
+    }
+
+    [Fact]
+    public void ChangeInstanceLeavesOneBlockInTheCell()
+    {
+        Play play = Stage(1, 0);
+        Board.ChangeInstance((int)EBlockIdentity.ActiveWall, 9, 4);
+        play.Frames(1);
+        Assert.Equal(32, GameObject.Find("Stage/Walls/9").transform.childCount);
+    }
+
+    [Fact]
+    public void HalvingATrailCellsLifeShortensOnlyWhatIsLeft()
+    {
+        Play play = Stage(1, 0);
+        CFlow flow = CFlowManager.Instance().AddFlow(new CMass(16, 20), 10f, (int)EDirect.Right, 0.5f, null, 0).GetComponent<CFlow>();
+        play.Seconds(6);
+        flow.SetHalfLife();       // the 4 seconds left become 4 / 1.2
+        play.Seconds(3.2f);
+        Assert.True(flow != null);
+        play.Seconds(0.2f);
+        Assert.True(flow == null);
     }
 
     [Fact]

@@ -34,6 +34,8 @@ public class ScriptTests
 
         // NeonCreate lights an edge when a cell beside it is active (row j counts from the far side).
         CStage stage = GameObject.Find("Stage").GetComponent<CStage>();
+        stage.ChangeInstance((int)EBlockIdentity.ActiveWall, 1, 5);   // beside row 0, which stays open
+        play.Frames(1);
         NeonCreate neon = GameObject.Find("NeonCreate").GetComponent<NeonCreate>();
         GameObject[,] yoko = Play.Field<GameObject[,]>(neon, "NeonYoko"), tate = Play.Field<GameObject[,]>(neon, "NeonTate");
         Func<int, int, bool> active = (j, i) => j >= 0 && j < 18 && i >= 0 && i < 32 && stage.GetMassActive(new CMass(17 - j, i));
@@ -49,6 +51,18 @@ public class ScriptTests
         Vector3 tip = GameObject.Find("Stage/Flows/FlowTip").transform.position;
         Assert.True((GameObject.Find("FlowChecker").transform.position - tip - new Vector3(0, 1, 0.5f)).magnitude < 0.2f);
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AudioCorutinePlaysOnTheFrameItIsAddedThenRemovesItsObject()
+    {
+        var play = new Play();
+        var go = new GameObject("SE");
+        go.AddComponent<AudioSource>();
+        go.AddComponent<AudioCorutine>().PlayAudio((AudioClip)Resources.Load(AUDIO_LISTExt.GetFilePass(AUDIO_LIST.SE_READY)));
+        Assert.Equal(new[] { "SE_READY" }, play.Sounds);
+        play.Seconds(1);
+        Assert.True(go == null);
     }
 
     [Fact]
