@@ -3,9 +3,6 @@ using UnityEngine;
 public class CFlowDeathEffect : MonoBehaviour
 {
     ParticleSystem ps;
-    // Particles show only once the system has run and any start delay is over, so a count of 0
-    // ends the effect only after some have shown.
-    bool m_isEmitted = false;
     // Use this for initialization
     void Start()
     {
@@ -16,11 +13,8 @@ public class CFlowDeathEffect : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (ps != null && ps.particleCount > 0)
-        {
-            m_isEmitted = true;
-        }
-        if (ps != null && m_isEmitted && ps.particleCount == 0)
+        // Not particleCount == 0: that holds too before the first emission and during a start delay.
+        if (ps != null && !ps.IsAlive())
         {
             Destroy(gameObject);
         }

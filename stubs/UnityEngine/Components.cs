@@ -64,6 +64,7 @@ namespace UnityEngine
         public int particleCount { get { return loop || Time.time < m_start + startLifetime ? 1 : 0; } }
         public bool loop = true;
         public bool isPlaying { get; private set; } = true;
+        public bool IsAlive() { return particleCount > 0; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void Clear() { }
