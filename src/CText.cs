@@ -404,7 +404,8 @@ public class CTextController : MonoBehaviour {
 				}
 			}else{
 				if (textstate[m_state].scenarios[currentLine-1].keys.demo.Count == 0){
-					if (textstate[m_state].scenarios[currentLine-1].next.cnt <= nextcnt){
+					// Only key orders count; time, position and clear lines move on by their own checks.
+					if (textstate[m_state].scenarios[currentLine-1].next.order < NEXTORDERCOMMAND.TIME_WAIT && textstate[m_state].scenarios[currentLine-1].next.cnt <= nextcnt){
 						SetNextLine();
 					}
 
@@ -416,7 +417,7 @@ public class CTextController : MonoBehaviour {
 						{
 							// Fades alpha over half of arrowTenmetuTime, then the branch below
 							// fades it back, giving one blink per arrowTenmetuTime.
-							nextArrow.color = new Color (168,168,168,Mathf.Lerp(0,1, (Time.time-nowtime)/(arrowTenmetuTime/2) ));
+							nextArrow.color = new Color (168/255f,168/255f,168/255f,Mathf.Lerp(0,1, (Time.time-nowtime)/(arrowTenmetuTime/2) ));
 
 							// Lerp clamps its factor, so alpha reaches exactly 1 and 0, which is
 							// what lets these equality checks flip the direction.
@@ -426,7 +427,7 @@ public class CTextController : MonoBehaviour {
 								nowtime = Time.time;
 							}
 						}else{
-							nextArrow.color = new Color (168,168,168, Mathf.Lerp(1,0, (Time.time - nowtime)/(arrowTenmetuTime/2)));
+							nextArrow.color = new Color (168/255f,168/255f,168/255f, Mathf.Lerp(1,0, (Time.time - nowtime)/(arrowTenmetuTime/2)));
 
 							if(nextArrow.color.a == 0){
 
@@ -483,7 +484,7 @@ public class CTextController : MonoBehaviour {
 	void SetDemoKey()
 	{
 		if (tmana == null){
-			GameObject.Find("TutorialManager").GetComponent<CTutorialManager>();
+			tmana = GameObject.Find("TutorialManager").GetComponent<CTutorialManager>();
 		}
 
 		int temp = 0;
@@ -740,7 +741,9 @@ public class CTextController : MonoBehaviour {
 		if (currentLine > 0){
 			// J
 			if (textstate[m_state].scenarios[currentLine-1].next.order == NEXTORDERCOMMAND.TRIG_BUTTON_J){
-				if(CPadManeger.GetTrigger(PadButton.A))
+				// A press during the reveal only shows the whole line (see Update), unless the line
+				// passes J on to the game.
+				if(CPadManeger.GetTrigger(PadButton.A) && (IsCompleteDisplayText || textstate[m_state].scenarios[currentLine-1].ok.onJ))
 				{
 					nextcnt++;
 				}

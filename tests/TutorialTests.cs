@@ -96,6 +96,29 @@ public class TutorialTests
     }
 
     [Fact]
+    public void ALineMovesOnOnlyByItsOwnConditionAndAPressDuringItsRevealOnlyShowsIt()
+    {
+        Play play = Tutorial(1);
+        CTextController text = GameObject.Find("TEXT").GetComponent<CTextController>();
+        text.textstate[1].scenarios[0].next.cnt = 0;                   // a position line's count left at its default
+        play.Frames(3);
+        Assert.Equal(1, Play.Field<int>(text, "currentLine"));
+        play.Press('s');
+        Assert.StartsWith("Press J here", Shown);
+
+        play = Tutorial();
+        text = GameObject.Find("TEXT").GetComponent<CTextController>();
+        play.Until(() => Play.Field<int>(text, "currentLine") == 3, 60);
+        play.Press('j');                                               // while "Press J." is still appearing
+        Assert.Equal("Press J.", Shown);
+        Assert.False(text.GetNextFlag());
+        play.Press('j');
+        play.WaitScene("TutorialScene");
+        Assert.Equal(1, State);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void TheLastStateEndsTheTutorialAndDemoTriggersAreNewKeysOnly()
     {
         Tutorial(1);
