@@ -113,7 +113,7 @@ public class GameSceneTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- job 13: the effects ----
+    // ---- the effects ----
 
     [Fact]
     public void ADeadTipsDeathEffectIsRemovedOnceItsParticlesEnd()
@@ -146,7 +146,7 @@ public class GameSceneTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- issue 6, job 4: the gimmicks ----
+    // ---- the gimmicks ----
 
     [Fact]
     public void AWarpPortalSendsTheFlowAndTheEnergyToItsPartner()

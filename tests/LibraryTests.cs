@@ -1,4 +1,4 @@
-// Issue 6, parts 2-4: the fade API, the stage data files and the state machine library with the
+// The fade API, the stage data files and the state machine library with the
 // public helpers. Where a library part leaves the class to its caller (CBaseScene, IState), the
 // small classes below do the caller's part.
 using System;

@@ -1,4 +1,4 @@
-// Issue 4's result screen through ResultScene as the host sets it up, then CCursol's next-stage cases.
+// The result screen through ResultScene as the host sets it up, then CCursol's next-stage cases.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 6, parts 5-6: the author's test scripts and the scripts no screen's code names, in the
+// The author's test scripts and the scripts no screen's code names, in the
 // game scene where their code looks up its objects (host/Extras.cs), else on objects of their own.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 4's stage select through StageSelect as the host sets it up, then the rules it rests on.
+// The stage select through StageSelect as the host sets it up, then the rules it rests on.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

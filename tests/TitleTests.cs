@@ -1,4 +1,4 @@
-// Issue 2's jobs through TitleScene as the host sets it up: the title, the scene change, sound and pad input.
+// The title through TitleScene as the host sets it up: the title, the scene change, sound and pad input.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 5's tutorial through TutorialScene as the host sets it up, then the rules it rests on:
+// The tutorial through TutorialScene as the host sets it up, then the rules it rests on:
 // the text's next and prev orders, the manager's last state and demo key edges, the tutorial counter.
 using System.Linq;
 using UnityEngine;
