@@ -110,12 +110,12 @@ public class CPlayer : MonoBehaviour
             }
             else
             {
-                if ((demotrig & 1) != 0)
+                if ((demotrig & (int)DEMOKEYCODE.J) != 0)
                 {
                     m_mode = EPlayerMode.IsChange;
                     m_ChangeStartPos = new CVertex(m_targetPos.m_x, m_targetPos.m_z);
                 }
-                if ((demotrig & 32) != 0)
+                if ((demotrig & (int)DEMOKEYCODE.K) != 0)
                 {
                     m_mode = EPlayerMode.IsNormal;
                 }
@@ -171,7 +171,7 @@ public class CPlayer : MonoBehaviour
                 }
                 else
                 {
-                    if ((demotrig & 64) != 0 && m_state == EPlayerState.NeutralState)
+                    if ((demotrig & (int)DEMOKEYCODE.START) != 0 && m_state == EPlayerState.NeutralState)
                     {
                         if (!CGameManager.Instance().GetCleard())
                         {
@@ -287,12 +287,12 @@ public class CPlayer : MonoBehaviour
             {
                 // Demo key bits map as 2 up, 8 left, 4 down, 16 right. These are not the same bit
                 // values the trigger mask uses for the same directions.
-                if ((demokey & 2) != 0) oldKey[0, 0] |= KeyCode.W;
-                if ((demokey & 8) != 0) oldKey[1, 0] |= KeyCode.A;
-                if ((demokey & 4) != 0) oldKey[2, 0] |= KeyCode.S;
-                if ((demokey & 16) != 0) oldKey[3, 0] |= KeyCode.D;
+                if ((demokey & (int)DEMOKEYCODE.UP) != 0) oldKey[0, 0] |= KeyCode.W;
+                if ((demokey & (int)DEMOKEYCODE.LEFT) != 0) oldKey[1, 0] |= KeyCode.A;
+                if ((demokey & (int)DEMOKEYCODE.DOWN) != 0) oldKey[2, 0] |= KeyCode.S;
+                if ((demokey & (int)DEMOKEYCODE.RIGHT) != 0) oldKey[3, 0] |= KeyCode.D;
 
-                if ((demotrig & 1) != 0)
+                if ((demotrig & (int)DEMOKEYCODE.J) != 0)
                 {
                     for (int i = 0; i < 4; i++)
                     {
@@ -441,7 +441,7 @@ public class CPlayer : MonoBehaviour
         {
             // Demo trigger bits are 4 down, 2 up, 8 left, 16 right. Elsewhere, 1 stands for A, 32
             // for B and 64 for Start.
-            if (((demotrig & 4) != 0 || GetRepeatKey(KeyCode.S)) && targetPos.m_z + 2 <= 37)
+            if (((demotrig & (int)DEMOKEYCODE.DOWN) != 0 || GetRepeatKey(KeyCode.S)) && targetPos.m_z + 2 <= 37)
             {
                 targetPos.m_z += 2;
                 checkPos.m_z++;
@@ -451,7 +451,7 @@ public class CPlayer : MonoBehaviour
                     oldVertex.m_z = oldTargetPos.m_z;
                 }
             }
-            else if (((demotrig & 2) != 0 || GetRepeatKey(KeyCode.W)) && targetPos.m_z - 2 >= 0)
+            else if (((demotrig & (int)DEMOKEYCODE.UP) != 0 || GetRepeatKey(KeyCode.W)) && targetPos.m_z - 2 >= 0)
             {
                 targetPos.m_z -= 2;
                 checkPos.m_z--;
@@ -461,7 +461,7 @@ public class CPlayer : MonoBehaviour
                     oldVertex.m_z = oldTargetPos.m_z;
                 }
             }
-            else if (((demotrig & 8) != 0 || GetRepeatKey(KeyCode.A)) && targetPos.m_x - 2 >= 0)
+            else if (((demotrig & (int)DEMOKEYCODE.LEFT) != 0 || GetRepeatKey(KeyCode.A)) && targetPos.m_x - 2 >= 0)
             {
                 targetPos.m_x -= 2;
                 checkPos.m_x--;
@@ -471,7 +471,7 @@ public class CPlayer : MonoBehaviour
                     oldVertex.m_z = oldTargetPos.m_z;
                 }
             }
-            else if (((demotrig & 16) != 0 || GetRepeatKey(KeyCode.D)) && targetPos.m_x + 2 <= 65)
+            else if (((demotrig & (int)DEMOKEYCODE.RIGHT) != 0 || GetRepeatKey(KeyCode.D)) && targetPos.m_x + 2 <= 65)
             {
                 targetPos.m_x += 2;
                 checkPos.m_x++;
@@ -542,7 +542,7 @@ public class CPlayer : MonoBehaviour
         }
         else
         {
-            if ((demotrig & 4) != 0 && targetPos.m_z + 2 <= 37)
+            if ((demotrig & (int)DEMOKEYCODE.DOWN) != 0 && targetPos.m_z + 2 <= 37)
             {
                 targetPos.m_z += 2;
                 checkPos.m_z++;
@@ -553,7 +553,7 @@ public class CPlayer : MonoBehaviour
                     moveTrgKey = KeyCode.S;
                 }
             }
-            else if ((demotrig & 2) != 0 && targetPos.m_z - 2 >= 0)
+            else if ((demotrig & (int)DEMOKEYCODE.UP) != 0 && targetPos.m_z - 2 >= 0)
             {
                 targetPos.m_z -= 2;
                 checkPos.m_z--;
@@ -564,7 +564,7 @@ public class CPlayer : MonoBehaviour
                     moveTrgKey = KeyCode.W;
                 }
             }
-            else if ((demotrig & 8) != 0 && targetPos.m_x - 2 >= 0)
+            else if ((demotrig & (int)DEMOKEYCODE.LEFT) != 0 && targetPos.m_x - 2 >= 0)
             {
                 targetPos.m_x -= 2;
                 checkPos.m_x--;
@@ -575,7 +575,7 @@ public class CPlayer : MonoBehaviour
                     moveTrgKey = KeyCode.A;
                 }
             }
-            else if ((demotrig & 16) != 0 && targetPos.m_x + 2 <= 65)
+            else if ((demotrig & (int)DEMOKEYCODE.RIGHT) != 0 && targetPos.m_x + 2 <= 65)
             {
                 targetPos.m_x += 2;
                 checkPos.m_x++;
@@ -986,7 +986,7 @@ public class CPlayer : MonoBehaviour
         }
         else
         {
-            if ((demotrig & 32) != 0)
+            if ((demotrig & (int)DEMOKEYCODE.K) != 0)
             {
                 SoundManager.Instance.PlaySE(AUDIO_LIST.SE_CANCEL, SE_PLAY_MODE.CHANNEL_NONE);
                 m_pos.m_x = m_ChangeStartPos.m_x;
