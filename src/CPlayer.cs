@@ -202,7 +202,7 @@ public class CPlayer : MonoBehaviour
                         //m_zoomOutTime以降はズームアウトする処理を行わない
                         if (m_zoomOutTime > m_startTimer)
                         {
-                            float t = (float)m_startTimer / (float)m_zoomOutTime;
+                            float t = (float)m_startTimer / m_zoomOutTime;
                             m_camera.LeapNeutral(CMath.Cubic(t));
                         }
                     }

@@ -128,8 +128,8 @@ public class CVertex
 	public static Vector3 GetPos(CVertex mass)
 	{
 		Vector3 result = default(Vector3);
-		result.x = (float)mass.m_x / 2f;
-		result.z = -((float)mass.m_z / 2f);
+		result.x = mass.m_x / 2f;
+		result.z = -(mass.m_z / 2f);
 		result.y = 1f;
 		return result;
 	}
@@ -137,8 +137,8 @@ public class CVertex
 	public Vector3 GetPos()
 	{
 		Vector3 result = default(Vector3);
-		result.x = (float)this.m_x / 2f;
-		result.z = -((float)this.m_z / 2f);
+		result.x = this.m_x / 2f;
+		result.z = -(this.m_z / 2f);
 		result.y = 1f;
 		return result;
 	}
