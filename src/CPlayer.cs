@@ -1000,9 +1000,7 @@ public class CPlayer : MonoBehaviour
 
 	private void UpdateTarget()
 	{
-		CVertex targetPos=new CVertex();
-
-		targetPos=MoveTarget();
+		CVertex targetPos=MoveTarget();
 		switch (m_mode)
 		{
 			case EPlayerMode.IsNormal :

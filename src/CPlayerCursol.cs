@@ -38,8 +38,6 @@ public class CPlayerCursol : MonoBehaviour
 
     void Update()
     {
-        bool isOk = true;
-
         {
             transform.eulerAngles += new Vector3(0.0f, 0.0f, 150.0f * TimeExt.SafeDeltaTime(Time.deltaTime));
             float nowspeed = Time.deltaTime;
@@ -48,7 +46,7 @@ public class CPlayerCursol : MonoBehaviour
             // m_changeTime, so m_timer stays inside that range.
             if ((isJougeFlag && (m_timer + nowspeed) > m_changeTime) || (!isJougeFlag && (m_timer - nowspeed) < 0.0f))
             {
-                isJougeFlag ^= isOk;
+                isJougeFlag = !isJougeFlag;
             }
 
             if (isJougeFlag)
