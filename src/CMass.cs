@@ -35,11 +35,11 @@ public class CMass
     /// <summary>
     /// マスが同じかどうか判定する
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="other"></param>
     /// <returns></returns>
-    public bool IsEqual(CMass a)
+    public bool IsEqual(CMass other)
     {
-        if(a.m_x == this.m_x && a.m_z == this.m_z)
+        if(other.m_x == this.m_x && other.m_z == this.m_z)
         {
             return true;
         }

@@ -58,9 +58,9 @@ public class CPlayer : MonoBehaviour
 
 	//座標を返す、ライン描くときに使いたいので
 	public CVertex Position{ get{ return m_pos;} set{ m_pos = value; } }
-	public CMass GetMassPoss( EVertexPoint a)
+	public CMass GetMassPoss( EVertexPoint point)
 	{
-		return m_pos.GetMass( a);
+		return m_pos.GetMass( point);
 	}
 
 	void Start()
@@ -214,21 +214,21 @@ public class CPlayer : MonoBehaviour
         }
     }
 	//移動ができ、安全かどうか
-	private bool CheckMove(CVertex v1,CVertex v2,EStageVertex safeArea)
+	private bool CheckMove(CVertex from,CVertex to,EStageVertex safeArea)
 	{
 		CVertex targetPos=new CVertex();
-		targetPos.m_x=v1.m_x;
-		targetPos.m_z=v1.m_z;
-		if(v1.m_x==v2.m_x && v1.m_z+2==v2.m_z){
+		targetPos.m_x=from.m_x;
+		targetPos.m_z=from.m_z;
+		if(from.m_x==to.m_x && from.m_z+2==to.m_z){
 			targetPos.m_z++;
 		}
-		if(v1.m_x==v2.m_x && v1.m_z-2==v2.m_z){
+		if(from.m_x==to.m_x && from.m_z-2==to.m_z){
 			targetPos.m_z--;
 		}
-		if(v1.m_x+2==v2.m_x && v1.m_z==v2.m_z){
+		if(from.m_x+2==to.m_x && from.m_z==to.m_z){
 			targetPos.m_x++;
 		}
-		if(v1.m_x-2==v2.m_x && v1.m_z==v2.m_z){
+		if(from.m_x-2==to.m_x && from.m_z==to.m_z){
 			targetPos.m_x--;
 		}
 

@@ -11,7 +11,7 @@ public class CPlayerCursol : MonoBehaviour
     [Header("折り返し秒数")]
     [SerializeField]
     private float m_changeTime = 5.0f;
-    private Renderer r;
+    private Renderer m_renderer;
     private float m_min;
     private float m_timer;
 
@@ -24,16 +24,16 @@ public class CPlayerCursol : MonoBehaviour
     /// </summary>
     void Start()
 	{
-		r = GetComponent<Renderer>();
-		r.material.EnableKeyword ("_EMISSION");
-		r.material.SetColor ("_EmissionColor", new Color(0.6f, 0.0f, 0.0f));
+		m_renderer = GetComponent<Renderer>();
+		m_renderer.material.EnableKeyword ("_EMISSION");
+		m_renderer.material.SetColor ("_EmissionColor", new Color(0.6f, 0.0f, 0.0f));
         m_timer = m_changeTime / 2.0f;
         m_min = transform.localPosition.y;
 	}
 
     public void SetCursorColor(Color color)
     {
-            r.material.SetColor("_EmissionColor", color);
+            m_renderer.material.SetColor("_EmissionColor", color);
     }
 
     void Update()

@@ -96,9 +96,9 @@ public class CVertex
 		return result;
 	}
 
-	public CVertex GetAddVertex(short add, short add2)
+	public CVertex GetAddVertex(short addX, short addZ)
 	{
-		return new CVertex((short)(this.m_x + add), (short)(this.m_z + add2));
+		return new CVertex((short)(this.m_x + addX), (short)(this.m_z + addZ));
 	}
 
 	/// <summary>
@@ -125,11 +125,11 @@ public class CVertex
 	/// Inverse of the doubled units: vertex x=4 gives world x=2, z=6 gives world z=-3, always at
 	/// height 1.
 	/// </summary>
-	public static Vector3 GetPos(CVertex mass)
+	public static Vector3 GetPos(CVertex vertex)
 	{
 		Vector3 result = default(Vector3);
-		result.x = mass.m_x / 2f;
-		result.z = -(mass.m_z / 2f);
+		result.x = vertex.m_x / 2f;
+		result.z = -(vertex.m_z / 2f);
 		result.y = 1f;
 		return result;
 	}
