@@ -133,7 +133,7 @@ public class CCharaMessage : MonoBehaviour
         unInit();
 
         // An image or chara value of 2 or more shows none of them.
-        if ((int)img < 2)
+        if ((int)img < (int)EPopupBackImage.IMAGEMAX)
         {
             m_image[(int)img].SetActive(true);
         }
@@ -143,7 +143,7 @@ public class CCharaMessage : MonoBehaviour
         m_cm[(int)cm].rect = new Rect(new Vector2(xpos,ypos),new Vector2(width,height));
         m_backcam.rect = new Rect(new Vector2(xpos, ypos), new Vector2(width, height));
 
-        if ((int)chr < 2)
+        if ((int)chr < (int)EPopupChara.CHARAMAX)
         {
             m_chara[(int)chr].SetActive(true);
             m_anim[(int)chr].SetInteger("SelectMotion", (int)mot);

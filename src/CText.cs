@@ -493,27 +493,27 @@ public class CTextController : MonoBehaviour {
 		if (textstate[m_state].scenarios[currentLine-1].keys.demo[demokeystate].onJ){
 			// Bit layout shared with CTutorialManager: 1 J, 2 up, 4 down, 8 left, 16 right;
 			// InputKey adds 32 K and 64 Start.
-			temp |= 1;
+			temp |= (int)DEMOKEYCODE.J;
 		}
 
 		// 下
 		if (textstate[m_state].scenarios[currentLine-1].keys.demo[demokeystate].onDOWN){
-			temp |= 4;
+			temp |= (int)DEMOKEYCODE.DOWN;
 		}
 
 		// 上
 		if (textstate[m_state].scenarios[currentLine-1].keys.demo[demokeystate].onUP){
-			temp |= 2;
+			temp |= (int)DEMOKEYCODE.UP;
 		}
 
 		// 左
 		if (textstate[m_state].scenarios[currentLine-1].keys.demo[demokeystate].onLEFT){
-			temp |= 8;
+			temp |= (int)DEMOKEYCODE.LEFT;
 		}
 
 		// 右
 		if (textstate[m_state].scenarios[currentLine-1].keys.demo[demokeystate].onRIGHT){
-			temp |= 16;
+			temp |= (int)DEMOKEYCODE.RIGHT;
 		}
 
 		if (tmana != null){
@@ -623,7 +623,7 @@ public class CTextController : MonoBehaviour {
 			if (textstate[m_state].scenarios[currentLine-1].ok.onJ){
 				if(CPadManeger.GetPress(PadButton.A))
 				{
-					nowkey |= 1;
+					nowkey |= (int)DEMOKEYCODE.J;
 				}
 			}
 
@@ -631,7 +631,7 @@ public class CTextController : MonoBehaviour {
 			if (textstate[m_state].scenarios[currentLine-1].ok.onK){
 				if(CPadManeger.GetPress(PadButton.B))
 				{
-					nowkey |= 32;
+					nowkey |= (int)DEMOKEYCODE.K;
 				}
 			}
 
@@ -640,7 +640,7 @@ public class CTextController : MonoBehaviour {
 				
 				if( CPadManeger.GetPress(PadButton.DOWN) )
 				{
-					nowkey |= 4;
+					nowkey |= (int)DEMOKEYCODE.DOWN;
 				}
 			}
 			
@@ -649,7 +649,7 @@ public class CTextController : MonoBehaviour {
 
 				if( CPadManeger.GetPress(PadButton.UP) )
 				{
-					nowkey |= 2;
+					nowkey |= (int)DEMOKEYCODE.UP;
 				}
 				
 			}
@@ -659,7 +659,7 @@ public class CTextController : MonoBehaviour {
 				
 				if( CPadManeger.GetPress(PadButton.RIGHT) )
 				{
-					nowkey |= 16;
+					nowkey |= (int)DEMOKEYCODE.RIGHT;
 				}
 			}
 			
@@ -667,7 +667,7 @@ public class CTextController : MonoBehaviour {
 			if (textstate[m_state].scenarios[currentLine-1].ok.onLEFT){
 				if( CPadManeger.GetPress(PadButton.LEFT) )
 				{
-					nowkey |= 8;
+					nowkey |= (int)DEMOKEYCODE.LEFT;
 				}
 				
 			}
@@ -676,7 +676,7 @@ public class CTextController : MonoBehaviour {
 			if (textstate[m_state].scenarios[currentLine-1].ok.onStart){
 				if( CPadManeger.GetPress(PadButton.Start) )
 				{
-					nowkey |= 64;
+					nowkey |= (int)DEMOKEYCODE.START;
 				}
 			}
 
@@ -687,7 +687,7 @@ public class CTextController : MonoBehaviour {
 			if (textstate[m_state].scenarios[currentLine].ok.onJ){
 				if(CPadManeger.GetPress(PadButton.A))
 				{
-					nowkey |= 1;
+					nowkey |= (int)DEMOKEYCODE.J;
 				}
 			}
 
@@ -697,7 +697,7 @@ public class CTextController : MonoBehaviour {
 				
 				if( CPadManeger.GetPress(PadButton.DOWN) )
 				{
-					nowkey |= 4;
+					nowkey |= (int)DEMOKEYCODE.DOWN;
 				}
 			}
 			
@@ -706,7 +706,7 @@ public class CTextController : MonoBehaviour {
 				
 				if( CPadManeger.GetPress(PadButton.UP) )
 				{
-					nowkey |= 2;
+					nowkey |= (int)DEMOKEYCODE.UP;
 				}
 				
 			}
@@ -716,7 +716,7 @@ public class CTextController : MonoBehaviour {
 				
 				if( CPadManeger.GetPress(PadButton.RIGHT) )
 				{
-					nowkey |= 16;
+					nowkey |= (int)DEMOKEYCODE.RIGHT;
 				}
 			}
 			
@@ -724,7 +724,7 @@ public class CTextController : MonoBehaviour {
 			if (textstate[m_state].scenarios[currentLine].ok.onLEFT){
 				if( CPadManeger.GetPress(PadButton.LEFT) )
 				{
-					nowkey |= 8;
+					nowkey |= (int)DEMOKEYCODE.LEFT;
 				}
 				
 			}
@@ -804,7 +804,7 @@ public class CTextController : MonoBehaviour {
 			
 			// Jボタン押されてたらおっけーだよ
 			if (textstate[m_state].scenarios[currentLine-1].next.order == NEXTORDERCOMMAND.PRESS_BUTTON_J){
-				if ((nowkey & 1) != 0){
+				if ((nowkey & (int)DEMOKEYCODE.J) != 0){
 					nextcnt++;
 				}
 			}
@@ -814,7 +814,7 @@ public class CTextController : MonoBehaviour {
 			// Goes back as soon as J is no longer held, pairing with PRESS_BUTTON_J on the line
 			// before.
 			if (textstate[m_state].scenarios[currentLine-1].prev.order == PREVORDERCOMMAND.RELEASE_BUTTON_J){
-				if ((nowkey & 1) == 0){
+				if ((nowkey & (int)DEMOKEYCODE.J) == 0){
 					SetPrevLine();
 				}
 			}
@@ -825,7 +825,7 @@ public class CTextController : MonoBehaviour {
 
 				// XOR marks a bit that changed since last frame, so a release counts as well as a
 				// press.
-				if (((prekey ^ nowkey) & 1) != 0)
+				if (((prekey ^ nowkey) & (int)DEMOKEYCODE.J) != 0)
 				{
 					nextcnt++;
 				}
@@ -834,7 +834,7 @@ public class CTextController : MonoBehaviour {
 			// 上
 			if (textstate[m_state].scenarios[currentLine].next.order == NEXTORDERCOMMAND.TRIG_BUTTON_UP){
 
-				if (((prekey ^ nowkey) & 2) != 0)
+				if (((prekey ^ nowkey) & (int)DEMOKEYCODE.UP) != 0)
 				{
 					nextcnt++;
 				}
@@ -844,7 +844,7 @@ public class CTextController : MonoBehaviour {
 			// 下
 			if (textstate[m_state].scenarios[currentLine].next.order == NEXTORDERCOMMAND.TRIG_BUTTON_DOWN){
 
-				if (((prekey ^ nowkey) & 4) != 0)
+				if (((prekey ^ nowkey) & (int)DEMOKEYCODE.DOWN) != 0)
 				{
 					nextcnt++;
 				}
@@ -853,7 +853,7 @@ public class CTextController : MonoBehaviour {
 			// 左
 			if (textstate[m_state].scenarios[currentLine].next.order == NEXTORDERCOMMAND.TRIG_BUTTON_LEFT){
 				
-				if (((prekey ^ nowkey) & 8) != 0)
+				if (((prekey ^ nowkey) & (int)DEMOKEYCODE.LEFT) != 0)
 				{
 					nextcnt++;
 				}
@@ -862,7 +862,7 @@ public class CTextController : MonoBehaviour {
 			// 右
 			if (textstate[m_state].scenarios[currentLine].next.order == NEXTORDERCOMMAND.TRIG_BUTTON_RIGHT){
 				
-				if (((prekey ^ nowkey) & 16) != 0)
+				if (((prekey ^ nowkey) & (int)DEMOKEYCODE.RIGHT) != 0)
 				{
 					nextcnt++;
 				}

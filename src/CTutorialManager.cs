@@ -151,7 +151,7 @@ public class CTutorialManager : MonoBehaviour {
 			if (CPadManeger.GetTrigger(PadButton.A) && nexttrig && trigtime+1  <= Time.time){
 
 				// 3 is NOT_IMAGE, which has no entry in img.
-				if (nowimagestate < 3){
+				if (nowimagestate < (int)ETUTORIAL_IMAGEID.NOT_IMAGE){
 					img[nowimagestate].SetActive(false);
 				}
 
@@ -217,7 +217,7 @@ public class CTutorialManager : MonoBehaviour {
 			nowdemostate = (int)state[tutorialstatenum].key;
 		}
 
-		if (nowimagestate != 3){
+		if (nowimagestate != (int)ETUTORIAL_IMAGEID.NOT_IMAGE){
 			img[nowimagestate].SetActive(true);
 		}
 
@@ -263,27 +263,27 @@ public class CTutorialManager : MonoBehaviour {
 			{
 				if(demo[nowdemostate].keyframe[nowkeyframe].onJ)
 				{
-					nowkey |= 1;
+					nowkey |= (int)DEMOKEYCODE.J;
 				}
 				
 				if(demo[nowdemostate].keyframe[nowkeyframe].onUP)
 				{
-					nowkey |= 2;
+					nowkey |= (int)DEMOKEYCODE.UP;
 				}
 				
 				if(demo[nowdemostate].keyframe[nowkeyframe].onDOWN)
 				{
-					nowkey |= 4;
+					nowkey |= (int)DEMOKEYCODE.DOWN;
 				}
 				
 				if(demo[nowdemostate].keyframe[nowkeyframe].onLEFT)
 				{
-					nowkey |= 8;
+					nowkey |= (int)DEMOKEYCODE.LEFT;
 				}
 				
 				if(demo[nowdemostate].keyframe[nowkeyframe].onRIGHT)
 				{
-					nowkey |= 16;
+					nowkey |= (int)DEMOKEYCODE.RIGHT;
 				}
 				
 				nowkeyframe++;
