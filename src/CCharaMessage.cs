@@ -181,14 +181,14 @@ public class CCharaMessage : MonoBehaviour
         }
     }
 
-    public void SetCamDepth(int temp)
+    public void SetCamDepth(int depth)
     {
         for (int i = 0; i < 3; i++)
         {
-            m_cm[i].depth = temp;
+            m_cm[i].depth = depth;
         }
 
         // One below the portrait cameras, so the background is drawn first.
-        m_backcam.depth = temp - 1;
+        m_backcam.depth = depth - 1;
     }
 }

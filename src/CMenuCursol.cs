@@ -43,12 +43,12 @@ public class CMenuCursol : MonoBehaviour {
 		}
 		// With a 3-entry menu the choices shift by one, so resume (case 0) cannot be reached and B
 		// does nothing.
-		int si = 0;
+		int shift = 0;
 		if (MAXSELECT == 3) {
-			si = 1;
+			shift = 1;
 		}
 		if (CPadManeger.GetTrigger (PadButton.A)) {
-			switch (select+si) {
+			switch (select+shift) {
 			case 0:
 				SoundManager.Instance.PlaySE(AUDIO_LIST.SE_CANCEL);
 				CGameManager.Instance ().EndPause ();
@@ -73,18 +73,18 @@ public class CMenuCursol : MonoBehaviour {
 				break;
 			}
 		}
-		if (CPadManeger.GetTrigger (PadButton.B) && si == 0) {
+		if (CPadManeger.GetTrigger (PadButton.B) && shift == 0) {
 			SoundManager.Instance.PlaySE(AUDIO_LIST.SE_CANCEL);
 			CGameManager.Instance ().EndPause ();
 		}
 		// The cursor steps SELECT_ZLONG per entry. It uses the shifted index, so on a 3-entry menu
 		// the first slot is not used.
-		transform.position = new Vector3(defpos.x, defpos.y, defpos.z + SELECT_ZLONG * (select + si));
+		transform.position = new Vector3(defpos.x, defpos.y, defpos.z + SELECT_ZLONG * (select + shift));
 	}
 
-	public void SetButton(int num){
+	public void SetButton(int count){
 		select = 0;
 		transform.position = new Vector3(defpos.x, defpos.y,defpos.z + SELECT_ZLONG * select);
-		MAXSELECT = num;
+		MAXSELECT = count;
 	}
 }

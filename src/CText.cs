@@ -487,37 +487,37 @@ public class CTextController : MonoBehaviour {
 			tmana = GameObject.Find("TutorialManager").GetComponent<CTutorialManager>();
 		}
 
-		int temp = 0;
+		int keys = 0;
 
 		// J
 		if (textstate[m_state].scenarios[currentLine-1].keys.demo[demokeystate].onJ){
 			// Bit layout shared with CTutorialManager: 1 J, 2 up, 4 down, 8 left, 16 right;
 			// InputKey adds 32 K and 64 Start.
-			temp |= (int)DEMOKEYCODE.J;
+			keys |= (int)DEMOKEYCODE.J;
 		}
 
 		// 下
 		if (textstate[m_state].scenarios[currentLine-1].keys.demo[demokeystate].onDOWN){
-			temp |= (int)DEMOKEYCODE.DOWN;
+			keys |= (int)DEMOKEYCODE.DOWN;
 		}
 
 		// 上
 		if (textstate[m_state].scenarios[currentLine-1].keys.demo[demokeystate].onUP){
-			temp |= (int)DEMOKEYCODE.UP;
+			keys |= (int)DEMOKEYCODE.UP;
 		}
 
 		// 左
 		if (textstate[m_state].scenarios[currentLine-1].keys.demo[demokeystate].onLEFT){
-			temp |= (int)DEMOKEYCODE.LEFT;
+			keys |= (int)DEMOKEYCODE.LEFT;
 		}
 
 		// 右
 		if (textstate[m_state].scenarios[currentLine-1].keys.demo[demokeystate].onRIGHT){
-			temp |= (int)DEMOKEYCODE.RIGHT;
+			keys |= (int)DEMOKEYCODE.RIGHT;
 		}
 
 		if (tmana != null){
-			tmana.SetDEMO(temp);
+			tmana.SetDEMO(keys);
 		}
 	}
 
@@ -604,8 +604,8 @@ public class CTextController : MonoBehaviour {
 		}
 	}
 
-	public void SetCamDepth(int temp){
-		GameObject.Find("TEXT").transform.FindChild("UIcam").GetComponent<Camera>().depth = temp;
+	public void SetCamDepth(int depth){
+		GameObject.Find("TEXT").transform.FindChild("UIcam").GetComponent<Camera>().depth = depth;
 	}
 
 	void InputKey(){

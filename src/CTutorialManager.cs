@@ -111,14 +111,14 @@ public class CTutorialManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		int num = 0;
+		int index = 0;
 		// Takes children of TutorialCanvas in order; img holds three, so a fourth child would
 		// overflow it.
 		foreach (Transform ch in transform.FindChild("TutorialCanvas")) 
 		{
-			img[num] = ch.gameObject; 
-			img[num].SetActive(false);
-			num++;
+			img[index] = ch.gameObject; 
+			img[index].SetActive(false);
+			index++;
 		}
 
 		GetStateNum();
@@ -238,10 +238,10 @@ public class CTutorialManager : MonoBehaviour {
 	}
 	
 	// デモキーのセット
-	public void SetDEMO(int temp) {
+	public void SetDEMO(int keys) {
 
 		prekey = nowkey;
-		nowkey = temp;
+		nowkey = keys;
 
 		player.DemoInit();
 	}

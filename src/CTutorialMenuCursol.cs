@@ -88,13 +88,13 @@ public class CTutorialMenuCursol : MonoBehaviour {
 		transform.position = new Vector3(defpos.x+SELECT_XLONG*select,defpos.y,defpos.z+SELECT_ZLONG*select);
 	}
 
-	public void SetButton(int num){
+	public void SetButton(int count){
 		// Goes back to the first entry before the count changes, so select is never out of the new
 		// range.
 		select = 0;
 		transform.position = new Vector3(defpos.x+SELECT_XLONG*select,defpos.y,defpos.z+SELECT_ZLONG*select);
 		
-		MAXSELECT = num;
+		MAXSELECT = count;
 
 	}
 }
