@@ -38,13 +38,12 @@ public class CCursoAnimetion : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool ss = true;
 		if(goAPoint){
 		//エルミートスプライン
-		this.transform.localPosition = CMath.Hermitian (a, aVec, b, bVec,CMath.Cubic((float)m_timer/(float)m_maxtime));
+		this.transform.localPosition = CMath.Hermitian (a, aVec, b, bVec,CMath.Cubic((float)m_timer/m_maxtime));
 		}else{
 		// Both calls share the same timer, and the direction flips on each wrap.
-		this.transform.localPosition = CMath.Hermitian (b, bVec, a, aVec, CMath.Cubic((float)m_timer/(float)m_maxtime));
+		this.transform.localPosition = CMath.Hermitian (b, bVec, a, aVec, CMath.Cubic((float)m_timer/m_maxtime));
 		}
 
 		// m_maxtime + 1 frames per pass, counted in frames, so the speed depends on frame rate.
@@ -54,8 +53,8 @@ public class CCursoAnimetion : MonoBehaviour {
 			m_timer = 0;
 			aVec = RandVector();
 			bVec = RandVector();
-			// XOR with true flips the direction.
-			goAPoint ^= ss;
+			// Flips the direction.
+			goAPoint = !goAPoint;
 		}
 		
 	}

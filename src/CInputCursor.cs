@@ -20,7 +20,7 @@ public class CInputCursor : MonoBehaviour
 	void Update () {
         // Alpha eases between 0 and 1 through Cubic as m_timer runs 0..m_time and back, one round
         // trip every 2*m_time frames.
-        m_color.a = CMath.Lerp(0, 1, CMath.Cubic((float)m_timer / (float)m_time));
+        m_color.a = CMath.Lerp(0, 1, CMath.Cubic((float)m_timer / m_time));
         gameObject.GetComponent<GUITexture>().color = m_color;
 
         // Direction flips at either end so the timer bounces between 0 and m_time.
