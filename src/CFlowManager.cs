@@ -213,33 +213,33 @@ public class CFlowManager : MonoBehaviour
     /// </summary>
     public bool CheckMassFlowDir(CMass chk, EDirect dir)
     {
-        int connect = 0;
-        List<GameObject> tmpConnect;
-        List<uint> connectFlows = new List<uint>();
-        uint tmpid;
-        bool tmpB;
+        int flowCount = 0;
+        List<GameObject> tipFlows;
+        List<uint> countedIds = new List<uint>();
+        uint flowId;
+        bool isNew;
         for (int i = 0; i < m_FlowTips.Count; i++)
         {
-            tmpConnect = m_FlowTips[i].GetComponent<CFlowTip>().ChkChild(chk);
-            if (tmpConnect != null)
+            tipFlows = m_FlowTips[i].GetComponent<CFlowTip>().ChkChild(chk);
+            if (tipFlows != null)
             {
-                for (int j = 0; j < tmpConnect.Count; j++)
+                for (int j = 0; j < tipFlows.Count; j++)
                 {
-                    tmpB = true;
-                    if ((tmpConnect[j].GetComponent<CFlow>().m_direct & (int)dir) != 0)
+                    isNew = true;
+                    if ((tipFlows[j].GetComponent<CFlow>().m_direct & (int)dir) != 0)
                     {
-                        tmpid = tmpConnect[j].GetComponent<CFlow>().m_ID;
-                        for (int k = 0; k < connectFlows.Count; k++)
+                        flowId = tipFlows[j].GetComponent<CFlow>().m_ID;
+                        for (int k = 0; k < countedIds.Count; k++)
                         {
-                            if (connectFlows[k] == tmpid)
+                            if (countedIds[k] == flowId)
                             {
-                                tmpB = false;
+                                isNew = false;
                             }
                         }
-                        if (tmpB)
+                        if (isNew)
                         {
-                            connect++;
-                            connectFlows.Add(tmpid);
+                            flowCount++;
+                            countedIds.Add(flowId);
                         }
                     }
                 }
@@ -248,7 +248,7 @@ public class CFlowManager : MonoBehaviour
 
         for (int i = 0; i < m_NoParentFlow.Count; i++)
         {
-            tmpB = true;
+            isNew = true;
             // Destroyed flows compare equal to null in Unity, so stale entries are skipped rather
             // than removed.
             if (m_NoParentFlow[i] == null)
@@ -259,22 +259,22 @@ public class CFlowManager : MonoBehaviour
                 (chk.m_z == CMass.GetMassPoss(m_NoParentFlow[i].transform.position).m_z) &&
                 (m_NoParentFlow[i].GetComponent<CFlow>().m_direct & (int)dir) != 0)
             {
-                tmpid = m_NoParentFlow[i].GetComponent<CFlow>().m_ID;
-                for (int k = 0; k < connectFlows.Count; k++)
+                flowId = m_NoParentFlow[i].GetComponent<CFlow>().m_ID;
+                for (int k = 0; k < countedIds.Count; k++)
                 {
-                    if (connectFlows[k] == tmpid)
+                    if (countedIds[k] == flowId)
                     {
-                        tmpB = false;
+                        isNew = false;
                     }
                 }
-                if (tmpB)
+                if (isNew)
                 {
-                    connect++;
-                    connectFlows.Add(tmpid);
+                    flowCount++;
+                    countedIds.Add(flowId);
                 }
             }
         }
-        if (connect > 1)
+        if (flowCount > 1)
         {
             return false;
         }
@@ -300,12 +300,12 @@ public class CFlowManager : MonoBehaviour
     /// </summary>
     public List<GameObject> GetFlowTip(CMass mass)
     {
-        List<GameObject> connect = null;
+        List<GameObject> tipFlows = null;
         List<GameObject> returnValue = null;
         for (int i = 0; i < m_FlowTips.Count; i++)
         {
-            connect = m_FlowTips[i].GetComponent<CFlowTip>().ChkChild(mass);
-            if (connect != null)
+            tipFlows = m_FlowTips[i].GetComponent<CFlowTip>().ChkChild(mass);
+            if (tipFlows != null)
             {
                 if (returnValue == null)
                 {
@@ -319,12 +319,12 @@ public class CFlowManager : MonoBehaviour
 
     public void CreateFlowTips(CMass mass, EDirect dir,float power)
     {
-        var obj = Instantiate(m_flowtipobj, CMass.GetPos(mass), transform.rotation) as GameObject;
-        obj.transform.parent = transform;
-        obj.transform.GetComponent<CFlowTip>().SetDirect(dir);
-        obj.transform.GetComponent<CFlowTip>().SetPower(power);
-        obj.name = "FlowTip";
-        m_FlowTips.Add(obj);
+        var tip = Instantiate(m_flowtipobj, CMass.GetPos(mass), transform.rotation) as GameObject;
+        tip.transform.parent = transform;
+        tip.transform.GetComponent<CFlowTip>().SetDirect(dir);
+        tip.transform.GetComponent<CFlowTip>().SetPower(power);
+        tip.name = "FlowTip";
+        m_FlowTips.Add(tip);
     }
 
     /// <summary>
@@ -333,47 +333,47 @@ public class CFlowManager : MonoBehaviour
     /// </summary>
     public List<GameObject> GetMassFlowObj(CMass chk)
     {
-        List<GameObject> connect;
-        List<GameObject> tmp = null;
+        List<GameObject> tipFlows;
+        List<GameObject> flows = null;
         if (m_FlowTips == null)
         {
-            return tmp;
+            return flows;
         }
 
         for (int i = 0; i < m_FlowTips.Count; i++)
         {
-            connect = m_FlowTips[i].GetComponent<CFlowTip>().ChkChild(chk);
-            if (connect != null)
+            tipFlows = m_FlowTips[i].GetComponent<CFlowTip>().ChkChild(chk);
+            if (tipFlows != null)
             {
-                if (tmp == null)
+                if (flows == null)
                 {
-                    tmp = new List<GameObject>();
+                    flows = new List<GameObject>();
                 }
-                for (int j = 0; j < connect.Count; j++)
+                for (int j = 0; j < tipFlows.Count; j++)
                 {
-                    tmp.Add(connect[j]);
+                    flows.Add(tipFlows[j]);
                 }
             }
         }
-        return tmp;
+        return flows;
     }
 
     /// <summary>
     /// Null entries are dropped. Duplicates are not checked.
     /// </summary>
-    public void AddNoParentFlow(List<GameObject> tmp)
+    public void AddNoParentFlow(List<GameObject> flows)
     {
-        for (int i = 0; i < tmp.Count; i++)
+        for (int i = 0; i < flows.Count; i++)
         {
-            if (tmp[i] != null)
+            if (flows[i] != null)
             {
-                m_NoParentFlow.Add(tmp[i]);
+                m_NoParentFlow.Add(flows[i]);
             }
         }
     }
 
-    public void DelNoParentFlow(GameObject tmp)
+    public void DelNoParentFlow(GameObject flow)
     {
-        m_NoParentFlow.Remove(tmp);
+        m_NoParentFlow.Remove(flow);
     }
 }

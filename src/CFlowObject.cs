@@ -36,11 +36,11 @@ public class CFlowObject : MonoBehaviour {
 			m_stage = GameObject.Find("Stage").GetComponent<CStage>();
 		}
 		int i = 0;
-		foreach (Transform n in transform)
+		foreach (Transform child in transform)
 		{
 			// Assumes no more than FLOWOBJECT_PERTICLEMAX children; any extra child overflows the
 			// array.
-			flownow[i] = n.gameObject;
+			flownow[i] = child.gameObject;
 			i++;
 		}
 
@@ -249,8 +249,8 @@ public class CFlowObject : MonoBehaviour {
 	/// ゴールとの当たり判定を取る
 	/// </summary>
 	void HitGoal(){
-		EBlockIdentity id = m_stage.GetMassID(CMass.GetMassPoss(transform.position));
-		if(id == EBlockIdentity.Goal){
+		EBlockIdentity blockId = m_stage.GetMassID(CMass.GetMassPoss(transform.position));
+		if(blockId == EBlockIdentity.Goal){
 			for(int s = 0; s < MaxGoalEffect ;s++ ) {
 				GameObject.Instantiate(EnergyEffect, transform.position, transform.rotation);
 			}

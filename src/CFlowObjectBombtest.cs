@@ -6,9 +6,9 @@ public class CFlowObjectBombtest : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		int i = 0;
-		foreach (Transform n in transform)
+		foreach (Transform child in transform)
 		{
-			flownow[i] = n.gameObject;
+			flownow[i] = child.gameObject;
 			i++;
 		}
 		// Expects exactly FLOWOBJECT_PERTICLEMAX children; with fewer, the loop hits a null entry.

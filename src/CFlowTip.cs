@@ -322,23 +322,23 @@ public class CFlowTip : MonoBehaviour {
 	/// </summary>
 	void HitFlow(){
 		CMass chk = nowpos;
-		List<GameObject> get;
+		List<GameObject> cellFlows;
 		bool HitCheck = false;
 		bool JunpFlag = false;
 		List<EDirect> dir = new List<EDirect>();
 		EDirect jdir = EDirect.None;
 		List<CFlowTip> mgs = new List<CFlowTip>();
 
-		get = CFlowManager.Instance().GetMassFlowObj(chk);
+		cellFlows = CFlowManager.Instance().GetMassFlowObj(chk);
 
-		if(get != null){
-			for (int i = 0; i < get.Count; i++) {
-				get [i].GetComponent<CFlow>().GetLife ();
-				if(get [i].GetComponent<CFlow>().m_parent != null && get [i].GetComponent<CFlow>().m_parID != this.m_ID){
+		if(cellFlows != null){
+			for (int i = 0; i < cellFlows.Count; i++) {
+				cellFlows[i].GetComponent<CFlow>().GetLife ();
+				if(cellFlows[i].GetComponent<CFlow>().m_parent != null && cellFlows[i].GetComponent<CFlow>().m_parID != this.m_ID){
 
-					mgs.Add( get [i].GetComponent<CFlow>().m_parent.GetComponent<CFlowTip>() );
+					mgs.Add( cellFlows[i].GetComponent<CFlow>().m_parent.GetComponent<CFlowTip>() );
 					HitCheck = true;
-					dir.Add(get[i].GetComponent<CFlow>().m_parent.GetComponent<CFlowTip>().GetDirect());
+					dir.Add(cellFlows[i].GetComponent<CFlow>().m_parent.GetComponent<CFlowTip>().GetDirect());
 
 				}
 			}
@@ -778,15 +778,15 @@ public class CFlowTip : MonoBehaviour {
 	/// </summary>
 	/// <param name="pow"></param>
 	public void AddPower(float pow){
-		float mag = m_power;
+		float oldPower = m_power;
 		m_power += pow*CFlowManager.Instance().addpow;
 
 
 
 		for( int k = 0; k<4; k++){
 			// With old power 5 and new 10, emission doubles and playback speed becomes 0.5.
-			effect[k].emissionRate = effect[k].emissionRate/(mag/m_power);
-			effect[k].playbackSpeed = (mag/m_power);
+			effect[k].emissionRate = effect[k].emissionRate/(oldPower/m_power);
+			effect[k].playbackSpeed = (oldPower/m_power);
 			if(k!=3){
 				if(m_power>bigflowpow){
 					effect[k].GetComponent<Renderer>().material = m_Bigflow;

@@ -15,7 +15,7 @@ public class CWarpPortal : CBaseBlock
 	[SerializeField, Header("出入りのパーティクル")]
 	private ParticleSystem par;
 
-	private int count;
+	private int exitParticleCount;
 
 	private static CMass[,] warpPortal = new CMass[5, 2];
 
@@ -79,15 +79,15 @@ public class CWarpPortal : CBaseBlock
 	}
 
 	/// <summary>
-	/// count is set to 10 on a warp, so the exit particle fires nine frames later.
+	/// exitParticleCount is set to 10 on a warp, so the exit particle fires nine frames later.
 	/// </summary>
 	private void Update()
 	{
-		if (this.count > 0)
+		if (this.exitParticleCount > 0)
 		{
-			this.count--;
+			this.exitParticleCount--;
 		}
-		if (this.count == 1)
+		if (this.exitParticleCount == 1)
 		{
 			this.CreateParticle(2f, this.GetWarpPos());
 		}
@@ -109,7 +109,7 @@ public class CWarpPortal : CBaseBlock
 			flow.m_reWarpCount = this.m_reWarpTime;
 			flow.WarpFlow();
 			this.CreateParticle(0.5f, base.transform.position);
-			this.count = 10;
+			this.exitParticleCount = 10;
 		}
 	}
 
