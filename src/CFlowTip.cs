@@ -587,7 +587,7 @@ public class CFlowTip : MonoBehaviour {
 	void CreateFlow(int dir){
 		CMass createchk = CMass.GetMassPoss(transform.position);
 
-		GameObject newflow = CFlowManager.Instance().AddFlow(createchk,(m_power/m_speed),(int)dir,m_speed, this.gameObject, m_ID);
+		GameObject newflow = CFlowManager.Instance().AddFlow(createchk,(m_power/m_speed),dir,m_speed, this.gameObject, m_ID);
 
 		m_child.Add(newflow);
 		m_mychild.Add(newflow);

@@ -28,7 +28,7 @@ public class CWarpFloor : MonoBehaviour
 	private void Update()
 	{
 		base.transform.eulerAngles += new Vector3(0f, this.m_speed * Time.deltaTime.SafeDeltaTime(), 0f);
-		base.transform.localScale = CMath.Lerp(this.m_minSize, this.m_maxSize, CMath.Cubic((float)this.timer / (float)this.m_maxTime));
+		base.transform.localScale = CMath.Lerp(this.m_minSize, this.m_maxSize, CMath.Cubic((float)this.timer / this.m_maxTime));
 		this.UpdateTimer();
 	}
 
