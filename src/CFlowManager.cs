@@ -29,8 +29,7 @@ public struct SFlowVector
     {
         // Clears only the given bits. For example, with a mask of 0b0110, removing 0b0010 leaves
         // 0b0100.
-        int rev = ~dir;
-        direct = direct & rev; 
+        direct = direct & ~dir;
     }
 }
 

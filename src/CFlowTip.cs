@@ -475,10 +475,9 @@ public class CFlowTip : MonoBehaviour {
 		createchk.m_z--;
 
 		if(!this.m_stage.GetMassHitWall(createchk)){
-			GameObject PreFlowTip = this.gameObject;
 			// Clones this object, so the copy carries the current power, speed and materials;
 			// SetDirect clears the copy's stage reference so its Start looks the stage up again.
-			GameObject FlowTip = GameObject.Instantiate(PreFlowTip);
+			GameObject FlowTip = GameObject.Instantiate(this.gameObject);
 			FlowTip.name = "FlowTip";
 			FlowTip.transform.parent = this.m_stage.transform.FindChild("Flows");
 			FlowTip.GetComponent<CFlowTip>().SetDirect(EDirect.Top);
@@ -507,8 +506,7 @@ public class CFlowTip : MonoBehaviour {
 		createchk.m_z++;
 
 		if(!this.m_stage.GetMassHitWall(createchk)){
-			GameObject PreFlowTip = this.gameObject;
-			GameObject FlowTip = GameObject.Instantiate(PreFlowTip);
+			GameObject FlowTip = GameObject.Instantiate(this.gameObject);
 			FlowTip.name = "FlowTip";
 			FlowTip.transform.parent = this.m_stage.transform.FindChild("Flows");
 			FlowTip.GetComponent<CFlowTip>().SetDirect(EDirect.Bottom);
@@ -534,8 +532,7 @@ public class CFlowTip : MonoBehaviour {
 		createchk.m_x++;
 
 		if(!this.m_stage.GetMassHitWall(createchk)){
-			GameObject PreFlowTip = this.gameObject;
-			GameObject FlowTip = GameObject.Instantiate(PreFlowTip);
+			GameObject FlowTip = GameObject.Instantiate(this.gameObject);
 			FlowTip.name = "FlowTip";
 			FlowTip.transform.parent = this.m_stage.transform.FindChild("Flows");
 			FlowTip.GetComponent<CFlowTip>().SetDirect(EDirect.Right);
@@ -561,8 +558,7 @@ public class CFlowTip : MonoBehaviour {
 		createchk.m_x--;
 
 		if(!this.m_stage.GetMassHitWall(createchk)){
-			GameObject PreFlowTip = this.gameObject;
-			GameObject FlowTip = GameObject.Instantiate(PreFlowTip);
+			GameObject FlowTip = GameObject.Instantiate(this.gameObject);
 			FlowTip.name = "FlowTip";
 			FlowTip.transform.parent = this.m_stage.transform.FindChild("Flows");
 			FlowTip.GetComponent<CFlowTip>().SetDirect(EDirect.Left);

@@ -33,13 +33,12 @@ public class CSwichBlock : CBaseBlock
 	/// </summary>
 	public override void Hit(bool changeFlg)
 	{
-		bool flag = true;
 		if (changeFlg)
 		{
 			if (!this.isHit)
 			{
 				SoundManager.Instance.PlaySE(AUDIO_LIST.SE_SWITCH, SE_PLAY_MODE.CHANNEL_01);
-				this.ChangeActive(this.oldActive ^ flag);
+				this.ChangeActive(!this.oldActive);
 				this.isHit = true;
 			}
 		}
