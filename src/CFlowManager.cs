@@ -169,10 +169,10 @@ public class CFlowManager : MonoBehaviour
         m_Instance = this;
         // The grid size is fixed at 18 rows (z) by 32 columns (x). Cells outside this range throw
         // an exception.
-        m_flowVec = new SFlowVector[18, 32];
-        for (int i = 0; i < 18; i++)
+        m_flowVec = new SFlowVector[CStage.STAGE_HEIGHT, CStage.STAGE_WIDTH];
+        for (int i = 0; i < CStage.STAGE_HEIGHT; i++)
         {
-            for (int j = 0; j < 32; j++)
+            for (int j = 0; j < CStage.STAGE_WIDTH; j++)
             {
                 m_flowVec[i, j].InitDir();
             }

@@ -79,7 +79,7 @@ public class CFlowObject : MonoBehaviour {
 		SFlowVector flow = CFlowManager.Instance().GetFlowVec(CMass.GetMassPoss(transform.position));
 		if(flow.direct != 0x0f)
 		{
-			if((flow.direct & 0x01) != 0 && (flow.direct & 0x08) != 0){
+			if((flow.direct & (int)EDirect.Top) != 0 && (flow.direct & (int)EDirect.Bottom) != 0){
 				// When both z bits are set, pieces split by id, so even ids go +z and odd ids go
 				// -z. A piece already moving keeps its previous speed.
 				speed.y = flow.speed * (1-id*2) * weight * TimeExt.SafeDeltaTime(Time.deltaTime);
@@ -87,23 +87,23 @@ public class CFlowObject : MonoBehaviour {
 					speed.y = prespeed.y;
 				}
 			}
-			else if((flow.direct & 0x01) != 0){
+			else if((flow.direct & (int)EDirect.Top) != 0){
 				speed.y = flow.speed * weight * TimeExt.SafeDeltaTime(Time.deltaTime);
 			}
-			else if((flow.direct & 0x08) != 0){
+			else if((flow.direct & (int)EDirect.Bottom) != 0){
 				speed.y = flow.speed * (-1) * weight * TimeExt.SafeDeltaTime(Time.deltaTime);
 			}
 
-			if((flow.direct & 0x04) != 0 && (flow.direct & 0x02) != 0){
+			if((flow.direct & (int)EDirect.Left) != 0 && (flow.direct & (int)EDirect.Right) != 0){
 				speed.x = flow.speed * (1-id*2) * weight * TimeExt.SafeDeltaTime(Time.deltaTime);
 				if(prespeed.x != 0){
 					speed.x = prespeed.x;
 				}
 			}
-			else if((flow.direct & 0x02)  != 0){
+			else if((flow.direct & (int)EDirect.Right)  != 0){
 				speed.x = flow.speed * weight * TimeExt.SafeDeltaTime(Time.deltaTime);
 			}
-			else if((flow.direct & 0x04) != 0){
+			else if((flow.direct & (int)EDirect.Left) != 0){
 				speed.x = flow.speed * (-1) * weight * TimeExt.SafeDeltaTime(Time.deltaTime);
 			}
 			// When movement comes on both axes, FlowCrossMove keeps whichever axis is not blocked

@@ -193,7 +193,7 @@ public class CFlowTip : MonoBehaviour {
 		// チップが画面外に出ると消える処理.
 		if(this.m_stage != null){
 			// The board's columns run along x (0..32) and its rows along z (0..-18).
-			if((transform.position.x < 0 || transform.position.x > 32) || (transform.position.z > 0 || transform.position.z < -18)){
+			if((transform.position.x < 0 || transform.position.x > CStage.STAGE_WIDTH) || (transform.position.z > 0 || transform.position.z < -CStage.STAGE_HEIGHT)){
 				Destroy();
 				return;
 			}
