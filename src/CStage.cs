@@ -412,8 +412,6 @@ public class CStage : MonoBehaviour
     /// </summary>
     public void UpdateStageData()
     {
-        bool isToggle = true;
-
         bool[] isSwichOns = new bool[STAGE_WIDTH];
 
         //エクセルを判定するためのフラグを初期化
@@ -429,7 +427,7 @@ public class CStage : MonoBehaviour
             {
                 if (m_changeVertexs[(i) * 2, j * 2 + 1])
                 {
-                    isSwichOns[j] ^= isToggle;
+                    isSwichOns[j] = !isSwichOns[j];
                 }
                 m_blocks[i, j].ChangeActive(m_blocks[i, j].GetIsWall() ^ isSwichOns[j]);
             }
@@ -686,16 +684,14 @@ public class CStage : MonoBehaviour
 
 		foreach(var t in  m_StageData.Flows)
 		{
-			PositionData m = t.mass;
-			flows.CreateFlowTips (m.ToMass(), t.direct, t.power);
+			flows.CreateFlowTips (t.mass.ToMass(), t.direct, t.power);
 		}
 
 		foreach (var t in m_StageData.FlowObject) 
 		{
-			PositionData p = t.mass;
 			GameObject obj =  Instantiate (m_flowObject);
 			obj.name = m_flowObject.name;
-			obj.transform.position = CMass.GetPos (p.ToMass ());
+			obj.transform.position = CMass.GetPos (t.mass.ToMass ());
 		}
 
         ClearChangeBlocks();
@@ -811,11 +807,9 @@ public class CStageDataIO
 
     public static StageData Reader(string _filePath)
     {
-        StageData stageData = new StageData();
         string filePath = Application.dataPath + _filePath;
 
-        stageData = CXmlUtil.Deserialize<StageData>(filePath);
-        return stageData;
+        return CXmlUtil.Deserialize<StageData>(filePath);
     }
 
     public static PositionData ToPosition(CVertex _vertex)
