@@ -86,7 +86,7 @@ public class CBaseBlock : MonoBehaviour
 	public void Create(CStage stage, CMass mass)
 	{
 		this.m_pos = mass;
-		base.transform.position = new Vector3((float)mass.m_x + 0.5f, 0f, -((float)mass.m_z + 0.5f));
+		base.transform.position = new Vector3(mass.m_x + 0.5f, 0f, -(mass.m_z + 0.5f));
 		this.m_stage = stage;
 		if (!this.m_isActive)
 		{

@@ -45,14 +45,14 @@ public class CBoxNeonCircle : MonoBehaviour
 		// Wraps to 0 at m_maxTime, so the ring snaps back to start height each cycle; m_maxTime
 		// must not be zero.
 		this.m_timer = (this.m_timer + 1) % this.m_maxTime;
-		this.m_now = CMath.Lerp(this.m_yPoint, this.m_yPoint2, CMath.Liner((float)this.m_timer / (float)this.m_maxTime, true));
+		this.m_now = CMath.Lerp(this.m_yPoint, this.m_yPoint2, CMath.Liner((float)this.m_timer / this.m_maxTime, true));
 		base.transform.SetY(this.m_now);
 		this.UpdateColor();
 	}
 
 	private void UpdateColor()
 	{
-		float num = CMath.Lerp(this.m_ColorPower, 0f, CMath.Liner((float)this.m_timer / (float)this.m_maxTime, true));
+		float num = CMath.Lerp(this.m_ColorPower, 0f, CMath.Liner((float)this.m_timer / this.m_maxTime, true));
 		for (int i = 0; i < 4; i++)
 		{
 			this.m_neons[i].OnNeon(this.m_color * num);

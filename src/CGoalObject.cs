@@ -20,7 +20,7 @@ public class CGoalObject : MonoBehaviour
 	{
 		for (int i = 0; i < this.m_circles.Count; i++)
 		{
-			this.m_circles[i].Set(0f, this.m_yPos, this.m_time, (int)((float)this.m_time * ((float)i / (float)this.m_circles.Count)));
+			this.m_circles[i].Set(0f, this.m_yPos, this.m_time, (int)(this.m_time * ((float)i / this.m_circles.Count)));
 		}
 	}
 

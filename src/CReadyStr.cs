@@ -27,7 +27,7 @@ public class CReadyStr : MonoBehaviour
         m_centerTime = (int)(m_limitTime * 0.3f);
         // Frames are turned into seconds at 60 per second, so the object's lifetime matches the
         // frame count only at 60 fps.
-        Destroy(gameObject, (float)m_limitTime / 60.0f);
+        Destroy(gameObject, m_limitTime / 60.0f);
         m_endPos = endPos;
     }
 	
@@ -43,7 +43,7 @@ public class CReadyStr : MonoBehaviour
         {
             // If m_limitTime equals m_centerTime, this divides by zero and the alpha is not a
             // valid number.
-            float limitTimes = ((float)m_limitTime) - m_centerTime;
+            float limitTimes = m_limitTime - m_centerTime;
             float time = m_timer - m_centerTime;
             var color = transform.GetComponent<TextMesh>().color;
             color.a = CMath.Liner(1.0f - time / limitTimes, true);
