@@ -17,8 +17,8 @@ public class NeonCreate : MonoBehaviour
     /// One more column of vertical bars (33) and one more row of horizontal bars (19) than cells,
     /// to close the outer edges.
     /// </summary>
-    private GameObject[,] NeonTate = new GameObject[18, 33];
-    private GameObject[,] NeonYoko = new GameObject[19, 32];
+    private GameObject[,] NeonTate = new GameObject[HEIGHT, WIDTH + 1];
+    private GameObject[,] NeonYoko = new GameObject[HEIGHT + 1, WIDTH];
     private CStage m_stage;
 
     // Use this for initialization
