@@ -115,8 +115,8 @@ public class CStage : MonoBehaviour
     /// <param name="v">The v coordinate.</param>
     public EStageVertex GetStageVertex(Vector3 v)
     {
-        CVertex p = CVertex.GetVertexPos(v);
-        return m_stageVertex[p.m_z, p.m_x];
+        CVertex vertex = CVertex.GetVertexPos(v);
+        return m_stageVertex[vertex.m_z, vertex.m_x];
     }
 
     /// <summary>
@@ -201,25 +201,25 @@ public class CStage : MonoBehaviour
     /// <summary>
     /// 目に見えてゴールではないものだったら
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="mass"></param>
     /// <returns></returns>
-    private bool GetMassNotGoalInvisible(CMass a)
+    private bool GetMassNotGoalInvisible(CMass mass)
     {
         // GetMassInvisible returns true when a block cannot turn invisible, so this means a block
         // that stays visible, is not a goal, and blocks the route.
-        return (GetMassInvisible(a) && !GetMassGoal(a) && GetMassHitWall(a));
+        return (GetMassInvisible(mass) && !GetMassGoal(mass) && GetMassHitWall(mass));
     }
 
     /// <summary>
     /// すり抜けるもの何か
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="mass"></param>
     /// <returns></returns>
-    private bool GetWaveOnly(CMass a)
+    private bool GetWaveOnly(CMass mass)
     {
         // A block counts as see-through here when it is not an InvincibleWall and cannot turn
         // invisible.
-        if(m_blocks[a.m_z, a.m_x].GetID() != EBlockIdentity.InvincibleWall && GetMassInvisible(a))
+        if(m_blocks[mass.m_z, mass.m_x].GetID() != EBlockIdentity.InvincibleWall && GetMassInvisible(mass))
         {
             return true;
         }
@@ -229,11 +229,11 @@ public class CStage : MonoBehaviour
     /// <summary>
     /// 許可しないものか
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="mass"></param>
     /// <returns></returns>
-    private bool GetNotWaveInvi(CMass a)
+    private bool GetNotWaveInvi(CMass mass)
     {
-        if (m_blocks[a.m_z, a.m_x].GetID() == EBlockIdentity.InvincibleWall)
+        if (m_blocks[mass.m_z, mass.m_x].GetID() == EBlockIdentity.InvincibleWall)
         {
             return true;
         }
@@ -278,9 +278,9 @@ public class CStage : MonoBehaviour
         return EStageVertex.RoadArea;
     }
 
-    public EStageVertex GetStageVertex(CMass a)
+    public EStageVertex GetStageVertex(CMass mass)
     {
-        if (GetMassHitWall(a))
+        if (GetMassHitWall(mass))
         {
             return EStageVertex.WallArea;
         }
@@ -521,10 +521,10 @@ public class CStage : MonoBehaviour
     /// <summary>
     /// ステージを生成する
     /// </summary>
-    private void LoadStage(string str)
+    private void LoadStage(string fileName)
     {
         //ステージ情報を読み込む
-        m_mass = csv.LoadCSV(str);
+        m_mass = csv.LoadCSV(fileName);
         //ステージ情報をオブジェクトにする
         CreateStage();
 
@@ -566,11 +566,11 @@ public class CStage : MonoBehaviour
     /// <summary>
     /// ブロックを生成する
     /// </summary>
-    private void CreateBlock(int num, int y, int x)
+    private void CreateBlock(int id, int y, int x)
     {
-        m_blocks[y, x] = ((GameObject)Instantiate(m_blockList[num])).GetComponent<CBaseBlock>();
+        m_blocks[y, x] = ((GameObject)Instantiate(m_blockList[id])).GetComponent<CBaseBlock>();
         m_blocks[y, x].Create(this, new CMass(y,x));
-        m_blocks[y, x].name = m_blockList[num].name;
+        m_blocks[y, x].name = m_blockList[id].name;
 
         // Requires a child named "Walls" that holds one child per row, named by the row number.
         m_blocks[y, x].transform.parent = transform.FindChild("Walls").FindChild(y.ToString());
@@ -579,11 +579,11 @@ public class CStage : MonoBehaviour
     /// <summary>
     /// ブロックを取得する
     /// </summary>
-    /// <param name="m"></param>
+    /// <param name="mass"></param>
     /// <returns></returns>
-    public CBaseBlock GetBlock(CMass m)
+    public CBaseBlock GetBlock(CMass mass)
     {
-        return m_blocks[m.m_z, m.m_x];
+        return m_blocks[mass.m_z, mass.m_x];
     }
 
     /// <summary>
@@ -671,27 +671,27 @@ public class CStage : MonoBehaviour
 
         CGameManager game = CGameManager.Instance();
         CStageManager.Instance();
-        string str = CStageManager.GetStageName();
+        string stageName = CStageManager.GetStageName();
         // The stage name selects both the CSV layout and the XML data. The layout must be loaded
         // first, because the player and flows are placed on the blocks it creates.
-        LoadStage(str + ".csv");
-        m_stagedata = CStageDataIO.Reader(str + ".xml");
+        LoadStage(stageName + ".csv");
+        m_stagedata = CStageDataIO.Reader(stageName + ".xml");
 
         m_player.Create(m_StageData.Player.ToStageVertex(),this);
 
 		//フロー管理クラスを探して流れを取得する
 		CFlowManager flows = GameObject.Find ("Flows").GetComponent<CFlowManager>();
 
-		foreach(var t in  m_StageData.Flows)
+		foreach(var tipData in  m_StageData.Flows)
 		{
-			flows.CreateFlowTips (t.mass.ToMass(), t.direct, t.power);
+			flows.CreateFlowTips (tipData.mass.ToMass(), tipData.direct, tipData.power);
 		}
 
-		foreach (var t in m_StageData.FlowObject) 
+		foreach (var objectData in m_StageData.FlowObject) 
 		{
-			GameObject obj =  Instantiate (m_flowObject);
-			obj.name = m_flowObject.name;
-			obj.transform.position = CMass.GetPos (t.mass.ToMass ());
+			GameObject flowObject =  Instantiate (m_flowObject);
+			flowObject.name = m_flowObject.name;
+			flowObject.transform.position = CMass.GetPos (objectData.mass.ToMass ());
 		}
 
         ClearChangeBlocks();
