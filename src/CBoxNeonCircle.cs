@@ -13,7 +13,7 @@ public class CBoxNeonCircle : MonoBehaviour
 	[SerializeField, Header("色パワー")]
 	private float m_ColorPower;
 
-	private float m_yPoint;
+	private float m_startY;
 
 	private float m_now;
 
@@ -22,7 +22,7 @@ public class CBoxNeonCircle : MonoBehaviour
 
 	private int m_maxTime = 30;
 
-	private float m_yPoint2 = 1f;
+	private float m_endY = 1f;
 
 	/// <summary>
 	/// nowTime offsets the phase so several rings can be staggered.
@@ -30,8 +30,8 @@ public class CBoxNeonCircle : MonoBehaviour
 	public void Set(float start, float end, int maxTime, int nowTime)
 	{
 		this.m_maxTime = maxTime;
-		this.m_yPoint = start;
-		this.m_yPoint2 = end;
+		this.m_startY = start;
+		this.m_endY = end;
 		this.m_now = start;
 		this.m_timer = nowTime;
 	}
@@ -45,17 +45,17 @@ public class CBoxNeonCircle : MonoBehaviour
 		// Wraps to 0 at m_maxTime, so the ring snaps back to start height each cycle; m_maxTime
 		// must not be zero.
 		this.m_timer = (this.m_timer + 1) % this.m_maxTime;
-		this.m_now = CMath.Lerp(this.m_yPoint, this.m_yPoint2, CMath.Liner((float)this.m_timer / this.m_maxTime, true));
+		this.m_now = CMath.Lerp(this.m_startY, this.m_endY, CMath.Liner((float)this.m_timer / this.m_maxTime, true));
 		base.transform.SetY(this.m_now);
 		this.UpdateColor();
 	}
 
 	private void UpdateColor()
 	{
-		float num = CMath.Lerp(this.m_ColorPower, 0f, CMath.Liner((float)this.m_timer / this.m_maxTime, true));
+		float power = CMath.Lerp(this.m_ColorPower, 0f, CMath.Liner((float)this.m_timer / this.m_maxTime, true));
 		for (int i = 0; i < 4; i++)
 		{
-			this.m_neons[i].OnNeon(this.m_color * num);
+			this.m_neons[i].OnNeon(this.m_color * power);
 		}
 	}
 }

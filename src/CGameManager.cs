@@ -126,12 +126,12 @@ public class CGameManager : MonoBehaviour {
 			m_MenuCursol.GetComponent<CMenuCursol>().SetButton(3);
 		}
 		if (FadeCount <= Fade_sec){
-			Color c = m_FadeRen.material.color;
+			Color fadeColor = m_FadeRen.material.color;
 			FadeCount += TimeExt.SafeDeltaTime(Time.deltaTime);
 			// The alpha rises from 0 to 238/256, about 0.93, over Fade_sec. This matches the fixed
 			// alpha used by Pause.
-			c.a = 238 * (FadeCount / Fade_sec) / 256;
-			m_FadeRen.material.SetColor ("_Color", c);
+			fadeColor.a = 238 * (FadeCount / Fade_sec) / 256;
+			m_FadeRen.material.SetColor ("_Color", fadeColor);
 		}
 		GameStopFlag = true;
 		m_Fade.GetComponent<MeshRenderer> ().enabled = true;
@@ -181,10 +181,10 @@ public class CGameManager : MonoBehaviour {
 				m_MenuCursol.GetComponent<CMenuCursol>().SetButton(3);
 			}
 			if (FadeCount <= Fade_sec){
-				Color c = m_FadeRen.material.color;
+				Color fadeColor = m_FadeRen.material.color;
 				FadeCount += TimeExt.SafeDeltaTime(Time.deltaTime);
-				c.a = 238 * (FadeCount / Fade_sec) / 256;
-				m_FadeRen.material.SetColor ("_Color", c);
+				fadeColor.a = 238 * (FadeCount / Fade_sec) / 256;
+				m_FadeRen.material.SetColor ("_Color", fadeColor);
 			}else{
 				//GameOverTextAnimation
 				m_MenuUI.enabled = true;
@@ -203,9 +203,9 @@ public class CGameManager : MonoBehaviour {
 	public void Pause(){
 		{
 			//GameOverTextAnimation
-			Color c1 = m_FadeRen.material.color;
-			c1.a = 0.933333322f;
-			m_FadeRen.material.SetColor ("_Color", c1);
+			Color fadeColor = m_FadeRen.material.color;
+			fadeColor.a = 0.933333322f;
+			m_FadeRen.material.SetColor ("_Color", fadeColor);
 			m_MenuUI.enabled = true;
 			m_Pausetext.SetActive (true);
 			m_MenuCursol.SetActive (true);

@@ -42,13 +42,13 @@ public class CGauge : MonoBehaviour {
 	void Update () {
 		if(gm == null)gm = CGameManager.Instance ();
 
-		float susu;
+		float fill;
 		if (gm.m_ClearGet <= 10) {
 			// For targets up to 10 the gauge count is scaled by target/10, matching the mark
 			// layout in CEnergyMark.
-			susu = m_gaugecnt * (gm.m_ClearGet / 10f);
+			fill = m_gaugecnt * (gm.m_ClearGet / 10f);
 		}else{
-			susu = m_gaugecnt;
+			fill = m_gaugecnt;
 		}
 		// Full means 3 gauge units per clear target, e.g. target 5 needs 15 AddCnt calls.
 		if (m_gaugecnt >= gm.m_ClearGet * 3 && m_winwinflag == false) {
@@ -59,10 +59,10 @@ public class CGauge : MonoBehaviour {
 		}
 		if(m_winwinflag == true && m_winwinendflag == false){
 			if(endtime < Time.realtimeSinceStartup){
-				Vector3 A = new Vector3 (centpos.x,centpos.y,centpos.z);
-				A.z += winlong;
-				Vector3 B = new Vector3 (glasscentpos.x,glasscentpos.y,glasscentpos.z);
-				B.z += winlong;
+				Vector3 loweredBarPos = new Vector3 (centpos.x,centpos.y,centpos.z);
+				loweredBarPos.z += winlong;
+				Vector3 loweredGlassPos = new Vector3 (glasscentpos.x,glasscentpos.y,glasscentpos.z);
+				loweredGlassPos.z += winlong;
 				// After enddelay and then windelay have passed, waits winwait before going to the
 				// result screen.
 				if(Time.realtimeSinceStartup >= endtime + windelay){
@@ -81,8 +81,8 @@ public class CGauge : MonoBehaviour {
 		}
 		// The bar eases 10% toward its target each frame, and the right edge stays fixed while it
 		// grows.
-		barsize.localScale = Vector3.Lerp (barsize.localScale, new Vector3 (barsize.localScale.x, MaxSize * (susu / (gm.m_ClearGet*3)), barsize.localScale.z), 0.1f);
-		this.transform.position = Vector3.Lerp(transform.position,new Vector3(centpos.x + MaxSize *(1- susu / (gm.m_ClearGet*3)),transform.position.y,transform.position.z),0.1f);
+		barsize.localScale = Vector3.Lerp (barsize.localScale, new Vector3 (barsize.localScale.x, MaxSize * (fill / (gm.m_ClearGet*3)), barsize.localScale.z), 0.1f);
+		this.transform.position = Vector3.Lerp(transform.position,new Vector3(centpos.x + MaxSize *(1- fill / (gm.m_ClearGet*3)),transform.position.y,transform.position.z),0.1f);
 	}
 
 	public static void AddCnt ()

@@ -3,7 +3,7 @@ using UnityEngine;
 public class CNeon : MonoBehaviour
 {
 
-    private Renderer r;
+    private Renderer m_renderer;
 
     [Header("デフォルトの色のパワー")]
     [SerializeField]private float m_defaultPower;
@@ -13,10 +13,10 @@ public class CNeon : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        r = GetComponent<Renderer>();
+        m_renderer = GetComponent<Renderer>();
         // The emission keyword must be on or _EmissionColor has no visible effect.
-        r.material.EnableKeyword("_EMISSION");
-        r.material.SetColor("_EmissionColor", m_defaultColor*m_defaultPower);
+        m_renderer.material.EnableKeyword("_EMISSION");
+        m_renderer.material.SetColor("_EmissionColor", m_defaultColor*m_defaultPower);
 	}
 	
 	// Update is called once per frame
@@ -25,14 +25,14 @@ public class CNeon : MonoBehaviour
 	}
 
     /// <summary>
-    /// r is set only in Start, so calls before Start do nothing.
+    /// m_renderer is set only in Start, so calls before Start do nothing.
     /// </summary>
     public void OnNeon(Color col)
     {
-        if (r != null)
+        if (m_renderer != null)
         {
             GetComponent<MeshRenderer>().enabled=true;
-            r.material.SetColor("_EmissionColor",col);
+            m_renderer.material.SetColor("_EmissionColor",col);
         }
     }
 
@@ -50,11 +50,11 @@ public class CNeon : MonoBehaviour
 
     public void OffNeon()
     {
-        if (r != null)
+        if (m_renderer != null)
         {
             GetComponent<MeshRenderer>().enabled = true;
             // Black emission turns the glow off while the mesh stays visible.
-            r.material.SetColor("_EmissionColor", new Color(0,0,0));
+            m_renderer.material.SetColor("_EmissionColor", new Color(0,0,0));
         }
     }
 }

@@ -43,10 +43,10 @@ public class CReadyStr : MonoBehaviour
         {
             // If m_limitTime equals m_centerTime, this divides by zero and the alpha is not a
             // valid number.
-            float limitTimes = m_limitTime - m_centerTime;
-            float time = m_timer - m_centerTime;
+            float fadeLength = m_limitTime - m_centerTime;
+            float fadeElapsed = m_timer - m_centerTime;
             var color = transform.GetComponent<TextMesh>().color;
-            color.a = CMath.Liner(1.0f - time / limitTimes, true);
+            color.a = CMath.Liner(1.0f - fadeElapsed / fadeLength, true);
             gameObject.GetComponent<TextMesh>().color = color;
         }
 

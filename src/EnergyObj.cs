@@ -43,15 +43,15 @@ public class EnergyObj : MonoBehaviour
             gamecamera = GameObject.Find("MainCamera").transform.GetComponent<Camera>();
         }
 
-        Vector3 p = gamecamera.WorldToScreenPoint(transform.position);
+        Vector3 screenPos = gamecamera.WorldToScreenPoint(transform.position);
         // Converting from game-camera screen space to UI-camera world space makes the pickup start
         // where it appeared on screen.
-        startpos = transform.position = uicamera.ScreenToWorldPoint(p);
+        startpos = transform.position = uicamera.ScreenToWorldPoint(screenPos);
     }
 
     void Update()
     {
-        Vector3 p;
+        Vector3 pos;
         float t = now / maxtime;
         float invt = 1f - t;
 
@@ -59,22 +59,22 @@ public class EnergyObj : MonoBehaviour
         {
             // These are Hermite basis terms written out per axis: h00, h01, h10 and h11. At t=0
             // the point is startpos, and at t=1 it is targetpos.
-            p.x =
+            pos.x =
                 invt * invt * (2.0f * t + 1.0f) * startpos.x +
                 t * t * (3.0f - 2.0f * t) * targetpos.x +
                 invt * invt * t * startpow.x +
                 invt * t * t * endpow.x;
-            p.y =
+            pos.y =
                 invt * invt * (2.0f * t + 1.0f) * startpos.y +
                 t * t * (3.0f - 2.0f * t) * targetpos.y +
                 invt * invt * t * startpow.y +
                 invt * t * t * endpow.y;
-            p.z =
+            pos.z =
                 invt * invt * (2.0f * t + 1.0f) * startpos.z +
                 t * t * (3.0f - 2.0f * t) * targetpos.z +
                 invt * invt * t * startpow.z +
                 invt * t * t * endpow.z;
-            transform.position = p;
+            transform.position = pos;
         }
         else
         {
