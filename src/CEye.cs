@@ -68,11 +68,11 @@ public class CEye : MonoBehaviour {
 	public void CloseEye(){
 		//サイズが取れていれば、縮小する
 		if(getsizeflag){
-			Vector3 size2 = new Vector3 (size.x, size.y, size.z);
+			Vector3 closedSize = new Vector3 (size.x, size.y, size.z);
 			// A closed eye keeps 20% of its depth, e.g. z 1.0 becomes 0.2, while x and y stay the
 			// same.
-			size2.z = size.z * 0.2f;
-			this.transform.localScale = size2;
+			closedSize.z = size.z * 0.2f;
+			this.transform.localScale = closedSize;
 		}else{//サイズが取れていなければ、キューを追加
 			// Requests made before the size is known are queued and replayed by Update.
 			m_op.Add(EEYEOPE.CLOSE);

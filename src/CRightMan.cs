@@ -26,11 +26,11 @@ public class CRightMan : MonoBehaviour {
 	void Start () {
 		// Only the first two children named "eye" fit into the array, and a third would overflow
 		// it.
-		int num = 0;
+		int eyeIndex = 0;
 		foreach (Transform child in transform) {
 			if (child.name == "eye") {
-				Eye [num] = child.GetComponent<CEye> ();
-				num++;
+				Eye [eyeIndex] = child.GetComponent<CEye> ();
+				eyeIndex++;
 			}
 		}
 		// Needs an object named "BackEnergyR" with CBackEnergy in the scene.

@@ -21,39 +21,39 @@ public class CStageSelectBlocks : MonoBehaviour
 	private List<CStageSelectBlock> m_blockList = new List<CStageSelectBlock>(); //ブロックプレハブのリスト化
 
 	//ブロックリストの番号を返してもらう
-	public CStageSelectBlock GetBlockList(EBlockIdentity num)
+	public CStageSelectBlock GetBlockList(EBlockIdentity id)
 	{
-		return m_blockList[(int)num];
+		return m_blockList[(int)id];
 	}
 	//ステージの作成
-	public void CreateStage(string str, CStageSelectStage stage,CStageSelectLines lines)
+	public void CreateStage(string fileName, CStageSelectStage stage,CStageSelectLines lines)
 	{
 		m_lines = lines;
 		m_stage = stage;
-		byte[,] tmp;
+		byte[,] blockIds;
 		// The loaded array must be at least 18 by 32, or the loops below index past its end.
-		tmp = csv.LoadCSV(str);
+		blockIds = csv.LoadCSV(fileName);
 		for(int y = 0; y < STAGE_HEIGHT; ++y)
 		{
 			for(int x = 0; x < STAGE_WIDTH; ++x)
 			{
-				CreateBlock((EBlockIdentity)(tmp[y, x]), y, x); //ブロックの作成
+				CreateBlock((EBlockIdentity)(blockIds[y, x]), y, x); //ブロックの作成
 			}
 		}
 	}
 	//ステージの切り替え
-	public void ChangeStage(string str)
+	public void ChangeStage(string fileName)
 	{
-		byte[,] tmp;
-		tmp = csv.LoadCSV(str);
+		byte[,] blockIds;
+		blockIds = csv.LoadCSV(fileName);
 		for(int y = 0; y < STAGE_HEIGHT; ++y)
 		{
 			for(int x = 0; x < STAGE_WIDTH; ++x)
 			{
 				// Only cells whose ID differs are rebuilt, so an unchanged stage costs no
 				// instantiation.
-				if (tmp[y, x] != (int)m_blocks[y, x].GetID()) {
-					CreateBlock((EBlockIdentity)(tmp[y, x]), y, x); //ブロックの作成
+				if (blockIds[y, x] != (int)m_blocks[y, x].GetID()) {
+					CreateBlock((EBlockIdentity)(blockIds[y, x]), y, x); //ブロックの作成
 				}
 			}
 		}

@@ -16,13 +16,13 @@ public class CStageSelectStage : MonoBehaviour
 	/// <summary>
 	/// Turning the preview camera off hides the preview while browsing groups.
 	/// </summary>
-	public void SetCameraActive(bool f) { m_camera.gameObject.SetActive(f); }
+	public void SetCameraActive(bool active) { m_camera.gameObject.SetActive(active); }
 
 	// ステージの切り替え
-	public void SelectStage(string str)
+	public void SelectStage(string stageName)
 	{
 		// The extension is added here; Start passes the name without it.
-		blocks.ChangeStage(str+".csv");
+		blocks.ChangeStage(stageName+".csv");
 	}
 	// ステージの生成
 	void Start()
