@@ -32,15 +32,15 @@ public class CBackEnergy : MonoBehaviour
 
 	private CRightMan man;
 
-	private Renderer r;
+	private Renderer m_renderer;
 
 	private bool isLightflag;
 
 	private void Start()
 	{
-		this.r = base.GetComponent<Renderer>();
-		this.r.material.EnableKeyword("_EMISSION");
-		this.m_col = this.r.material.color;
+		this.m_renderer = base.GetComponent<Renderer>();
+		this.m_renderer.material.EnableKeyword("_EMISSION");
+		this.m_col = this.m_renderer.material.color;
 		// DownFr frames at 60 frames a second, in seconds.
 		this.Down = this.DownFr / 60f;
 		this.Size = (this.MaxSize = base.transform.localScale);
@@ -72,7 +72,7 @@ public class CBackEnergy : MonoBehaviour
 		}
 		if (this.isLightflag && this.timecount <= this.Lighting)
 		{
-			this.r.material.SetColor("_EmissionColor", this.m_col * 100f * (this.Lighting - this.timecount));
+			this.m_renderer.material.SetColor("_EmissionColor", this.m_col * 100f * (this.Lighting - this.timecount));
 			this.timecount += Time.deltaTime.SafeDeltaTime();
 			Color col = this.m_col * 2f * (this.Lighting - this.timecount);
 			base.transform.SetY(0f);

@@ -11,7 +11,7 @@ public class CEye : MonoBehaviour {
 	//今のステータスのゲームオブジェクトmaterialに追加
 	[SerializeField]
 	private Color col;
-	private Renderer r;
+	private Renderer m_renderer;
 	/// <summary>
 	/// Stays false until a non-zero localScale has been seen, so a closed eye is never scaled from
 	/// a zero size.
@@ -27,11 +27,11 @@ public class CEye : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		r = GetComponent<Renderer> ();
-		r.material.EnableKeyword ("_EMISSION");
+		m_renderer = GetComponent<Renderer> ();
+		m_renderer.material.EnableKeyword ("_EMISSION");
 
-		if (r != null) {
-			col = r.material.color;
+		if (m_renderer != null) {
+			col = m_renderer.material.color;
 		}
 	}
 
@@ -43,9 +43,9 @@ public class CEye : MonoBehaviour {
 			}
 
 		}
-		if (r == null) {
-			r = GetComponent<Renderer> ();
-			r.material.EnableKeyword ("_EMISSION");
+		if (m_renderer == null) {
+			m_renderer = GetComponent<Renderer> ();
+			m_renderer.material.EnableKeyword ("_EMISSION");
 		}
 		// Only one queued open or close runs per frame, oldest first.
 		if (m_op.Count != 0) {
@@ -91,17 +91,17 @@ public class CEye : MonoBehaviour {
 
 	//発光させる
 	public void LightOnEye(){
-		if (r != null) {
+		if (m_renderer != null) {
 			// Black base colour with emission leaves only the emissive colour visible.
-			r.material.SetColor ("_Color", new Color (0f, 0f, 0f));
-			r.material.SetColor ("_EmissionColor", col);
+			m_renderer.material.SetColor ("_Color", new Color (0f, 0f, 0f));
+			m_renderer.material.SetColor ("_EmissionColor", col);
 		}
 	}
 
 	//色を白
 	public void LightOffEye(){
-		if (r != null) {
-			r.material.SetColor ("_Color", new Color (1f, 1f, 1f));
+		if (m_renderer != null) {
+			m_renderer.material.SetColor ("_Color", new Color (1f, 1f, 1f));
 		}
 	}
 
