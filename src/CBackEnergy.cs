@@ -78,7 +78,7 @@ public class CBackEnergy : MonoBehaviour
 			base.transform.SetY(0f);
 			// Destroys itself once the falling colour sum reaches 1.2 or less, starting the clear
 			// mark first.
-			if ((double)(col.r + col.g + col.b) <= 1.2)
+			if (col.r + col.g + col.b <= 1.2)
 			{
 				CBackEnergy.mark.MoveStart();
 				UnityEngine.Object.Destroy(base.gameObject);

@@ -52,7 +52,7 @@ public class CStageSelectCursor : MonoBehaviour {
 	private void Move()
 	{
 		// Eased from the starting point to the target, reaching t = 1 on the frame the move ends.
-		transform.position = CMath.Lerp(m_oldPos, m_target, CMath.Cubic ((float)m_timer/(float)m_maxTime));
+		transform.position = CMath.Lerp(m_oldPos, m_target, CMath.Cubic ((float)m_timer/m_maxTime));
 		// Exact equality works because the timer starts at 0 and only ever goes up by 1.
 		if (m_timer == m_maxTime)
 		{
