@@ -50,8 +50,7 @@ public class CChilledStage : CBaseButton
 	//取得系
 	public Vector3 GetCursorPos()
 	{
-		Vector3 v = new Vector3(this.transform.position.x,this.transform.position.y,0);
-		return v;
+		return new Vector3(this.transform.position.x,this.transform.position.y,0);
 	}
 
 	void Update()

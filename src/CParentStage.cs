@@ -213,17 +213,15 @@ public class CParentStage : CBaseButton
 	public Vector3 GetCursorPos()
 	{
 		//三項演算子
-		Vector3 vc = (m_isSelectNow)? ((m_chilledStages.Count <= 0)? new Vector3(m_childrenXpos, transform.position.y, 1):
+		return (m_isSelectNow)? ((m_chilledStages.Count <= 0)? new Vector3(m_childrenXpos, transform.position.y, 1):
 			m_chilledStages[m_chilledIndex].GetCursorPos()):new Vector3(m_parentXpos, transform.position.y, 1);
-		return vc;
 	}
 	//取得関数
 	public Vector3 GetCameraPos()
 	{
 		//三項演算子
-		Vector3 vc = (m_isSelectNow)? ((m_chilledStages.Count <= 0)? new Vector3(m_childrenXpos + 6, transform.position.y - 3, -10):
+		return (m_isSelectNow)? ((m_chilledStages.Count <= 0)? new Vector3(m_childrenXpos + 6, transform.position.y - 3, -10):
 			new Vector3(m_childrenXpos + 6, m_chilledStages[m_chilledIndex].transform.position.y - 2, -10)):new Vector3(m_parentXpos - 5, transform.position.y, -10);
-		return vc;
 	}
 	//取得関数
 	public bool GetIsMove()
