@@ -35,7 +35,7 @@ public class CTitleEnergy : MonoBehaviour {
 	void Update () {
         if (isAcitive)
         {
-            Vector3 vector;
+            Vector3 position;
             float t = now / maxtime;
             float ft = 1.0f - t;
         
@@ -43,13 +43,13 @@ public class CTitleEnergy : MonoBehaviour {
             {
                 // Cubic Hermite blend: goes from startpos at t=0 to targetpos at t=1, and startpow
                 // and endpow set the tangents. At t=0.5 each end point weighs 0.5.
-                vector.x = (ft * ft * (2 * t + 1)) * startpos.x + (t * t * (3 - 2 * t)) * targetpos.x +
+                position.x = (ft * ft * (2 * t + 1)) * startpos.x + (t * t * (3 - 2 * t)) * targetpos.x +
                   (ft * ft * t) * startpow.x + (ft * t * t) * endpow.x;
-                vector.y = (ft * ft * (2 * t + 1)) * startpos.y + (t * t * (3 - 2 * t)) * targetpos.y +
+                position.y = (ft * ft * (2 * t + 1)) * startpos.y + (t * t * (3 - 2 * t)) * targetpos.y +
                          (ft * ft * t) * startpow.y + (ft * t * t) * endpow.y;
-                vector.z = (ft * ft * (2 * t + 1)) * startpos.z + (t * t * (3 - 2 * t)) * targetpos.z +
+                position.z = (ft * ft * (2 * t + 1)) * startpos.z + (t * t * (3 - 2 * t)) * targetpos.z +
                          (ft * ft * t) * startpow.z + (ft * t * t) * endpow.z;
-                transform.position = vector;
+                transform.position = position;
             }
             else
             {

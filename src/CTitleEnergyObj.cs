@@ -17,7 +17,7 @@ public class CTitleEnergyObj : MonoBehaviour {
     private bool isMove;
     private float timecount;
     private GameObject[] energy;
-    private GameObject obj;
+    private GameObject flowObj;
     private Vector3 pushbutton;
     private Renderer pushren;
     private Color pushcol;
@@ -27,7 +27,7 @@ public class CTitleEnergyObj : MonoBehaviour {
     private Vector3[] endpow = new Vector3[3];
 	/// <summary>
 	/// Children named "Energy" fill the energy array, so there must be no more than energy_max of
-	/// them. Any other child becomes obj, and the last such child wins.
+	/// them. Any other child becomes flowObj, and the last such child wins.
 	/// </summary>
 	void Start () {
         //子供を取る
@@ -43,7 +43,7 @@ public class CTitleEnergyObj : MonoBehaviour {
             }
             else
             {
-                obj = child.gameObject;
+                flowObj = child.gameObject;
                 child.gameObject.SetActive(false);
             }
         }
@@ -62,7 +62,7 @@ public class CTitleEnergyObj : MonoBehaviour {
 	}
 	
 	void Update () {
-        Vector3 vector;
+        Vector3 position;
         float t = timecount / createtime;
         float ft = 1.0f - t;
         //エンター押されたら
@@ -89,10 +89,10 @@ public class CTitleEnergyObj : MonoBehaviour {
                 // Same Hermite blend as CTitleEnergy, from the Push button to this object.
                 // startpow and endpow hold only 3 entries, so energy_max above 3 would go out of
                 // range.
-                vector.x = (ft * ft * (2 * t + 1)) * pushbutton.x + (t * t * (3 - 2 * t)) * transform.position.x + (ft * ft * t) * startpow[i].x + (ft * t * t) * endpow[i].x;
-                vector.y = (ft * ft * (2 * t + 1)) * pushbutton.y + (t * t * (3 - 2 * t)) * transform.position.y + (ft * ft * t) * startpow[i].y + (ft * t * t) * endpow[i].y;
-                vector.z = (ft * ft * (2 * t + 1)) * pushbutton.z + (t * t * (3 - 2 * t)) * transform.position.z + (ft * ft * t) * startpow[i].z + (ft * t * t) * endpow[i].z;
-                energy[i].transform.position = vector;
+                position.x = (ft * ft * (2 * t + 1)) * pushbutton.x + (t * t * (3 - 2 * t)) * transform.position.x + (ft * ft * t) * startpow[i].x + (ft * t * t) * endpow[i].x;
+                position.y = (ft * ft * (2 * t + 1)) * pushbutton.y + (t * t * (3 - 2 * t)) * transform.position.y + (ft * ft * t) * startpow[i].y + (ft * t * t) * endpow[i].y;
+                position.z = (ft * ft * (2 * t + 1)) * pushbutton.z + (t * t * (3 - 2 * t)) * transform.position.z + (ft * ft * t) * startpow[i].z + (ft * t * t) * endpow[i].z;
+                energy[i].transform.position = position;
 
             }
             // Adding half of createtime makes the fade start at alpha 0.5 and reach 0 at the
@@ -100,7 +100,7 @@ public class CTitleEnergyObj : MonoBehaviour {
             pushren.material.SetColor("_Color", new Color(pushcol.r, pushcol.g, pushcol.b, Mathf.Lerp(1, 0, (timecount + (createtime / 2.0f)) / createtime)));
             transform.eulerAngles += new Vector3(0, 0, 600 * TimeExt.SafeDeltaTime(Time.deltaTime));
             timecount += TimeExt.SafeDeltaTime(Time.deltaTime);
-            // When the flight ends, the particles go back under this object and hide, and obj is
+            // When the flight ends, the particles go back under this object and hide, and flowObj is
             // shown until the flow or goal is touched.
             if (timecount >= createtime)
             {
@@ -109,7 +109,7 @@ public class CTitleEnergyObj : MonoBehaviour {
                     energy[i].transform.localPosition = Vector3.zero;
                     energy[i].SetActive(false);
                 }
-                obj.SetActive(true);
+                flowObj.SetActive(true);
                 isWaitGoal = true;
                 transform.GetComponent<BoxCollider>().enabled = true;
             }
@@ -125,11 +125,11 @@ public class CTitleEnergyObj : MonoBehaviour {
 
                 if (dir == EDirect.Top || dir == EDirect.Bottom)
                 {
-                    obj.GetComponent<CTitleFlowObj>().RotateTate();
+                    flowObj.GetComponent<CTitleFlowObj>().RotateTate();
                 }
                 else
                 {
-                    obj.GetComponent<CTitleFlowObj>().RotateYoko();
+                    flowObj.GetComponent<CTitleFlowObj>().RotateYoko();
                 }
             }
             transform.position = Tflow.transform.position;
@@ -146,9 +146,9 @@ public class CTitleEnergyObj : MonoBehaviour {
             isMove = true;
             transform.eulerAngles = new Vector3(0, 0, 0);
             dir = EDirect.Left;
-            obj.GetComponent<CTitleFlowObj>().Move = true;
+            flowObj.GetComponent<CTitleFlowObj>().Move = true;
             //あたり判定だけ出して、ビジュアル処理は行う様にする
-            obj.GetComponent<MeshRenderer>().enabled = false;
+            flowObj.GetComponent<MeshRenderer>().enabled = false;
         }
 
         //ゴールに着いたら
