@@ -35,12 +35,12 @@ public class CBackSCircleEffect : MonoBehaviour
             for (int i = 0; i < m_num; i++)
             {
                 Vector3 pos = transform.position + new Vector3(Random.Range(m_min.x, m_max.x), Random.Range(m_min.y, m_max.y), Random.Range(m_min.z, m_max.z));
-                var obj = (GameObject)GameObject.Instantiate(m_circle);
-                obj.transform.position = pos;
-                obj.name = "particle";
+                var circle = (GameObject)GameObject.Instantiate(m_circle);
+                circle.transform.position = pos;
+                circle.name = "particle";
                 // Parenting keeps the spawned circles under this object, so they move with it and
                 // are removed with it.
-                obj.transform.parent = transform;
+                circle.transform.parent = transform;
             }
         }
     }

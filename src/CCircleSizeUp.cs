@@ -15,18 +15,18 @@ public class CCircleSizeUp : MonoBehaviour
     private float sizeMin;
     [SerializeField]
     private float sizeMax;
-    Renderer r;
+    Renderer circleRenderer;
     private int life = 240;
     [SerializeField]
     private float firstpower;
     // Use this for initialization
     void Start()
     {
-        r = gameObject.GetComponent<Renderer>();
+        circleRenderer = gameObject.GetComponent<Renderer>();
         // The emission keyword has to be enabled before _EmissionColor has any visible effect.
-        // Accessing r.material gives each circle its own material instance.
-        r.material.EnableKeyword("_EMISSION");
-        r.material.SetColor("_EmissionColor", m_firstcolor * firstpower);
+        // Accessing circleRenderer.material gives each circle its own material instance.
+        circleRenderer.material.EnableKeyword("_EMISSION");
+        circleRenderer.material.SetColor("_EmissionColor", m_firstcolor * firstpower);
         size.z = 1;
     }
 
@@ -36,12 +36,12 @@ public class CCircleSizeUp : MonoBehaviour
 
         // Both values fade along a cubic curve of timer/life, which runs from 0 to 1 over 240
         // frames.
-        Color tmp = CMath.Lerp(m_firstcolor, new Color(0, 0, 0, 0), CMath.Cubic((float)timer / life));
-        float tmpPower = CMath.Lerp(firstpower, 0, CMath.Cubic((float)timer / life));
+        Color emissionColor = CMath.Lerp(m_firstcolor, new Color(0, 0, 0, 0), CMath.Cubic((float)timer / life));
+        float emissionPower = CMath.Lerp(firstpower, 0, CMath.Cubic((float)timer / life));
         transform.localScale = size;
         size.x += 0.0005f;
         size.y += 0.0005f;
-        r.material.SetColor("_EmissionColor", tmp*tmpPower);
+        circleRenderer.material.SetColor("_EmissionColor", emissionColor*emissionPower);
         if (timer < life)
         {
             timer++;
@@ -50,7 +50,7 @@ public class CCircleSizeUp : MonoBehaviour
         {
             // The object is destroyed one frame after timer reaches life, so the fade finishes at
             // fully dark. Its own material instance goes with it.
-            Destroy(r.material);
+            Destroy(circleRenderer.material);
             Destroy(gameObject);
         }
     }

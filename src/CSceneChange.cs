@@ -76,11 +76,11 @@ public class CSceneChange : MonoBehaviour {
 				go = new GameObject("SceneChanger");
 				DontDestroyOnLoad(go);
 
-				GameObject ss = (GameObject)Resources.Load("Prefabs/FadeObj");
+				GameObject fadePrefab = (GameObject)Resources.Load("Prefabs/FadeObj");
 
 				// Spawned far off to the side at x 5000, parented to the persistent object so it
 				// survives scene loads.
-				fadego = (GameObject)Instantiate(ss, new Vector3 (5000f, 0f, 0f), Quaternion.Euler(Vector3.zero));
+				fadego = (GameObject)Instantiate(fadePrefab, new Vector3 (5000f, 0f, 0f), Quaternion.Euler(Vector3.zero));
 				fadego.transform.parent = go.transform;
 				mInstance = go.AddComponent<CSceneChange>();
 				go.AddComponent<GUITexture> ();
@@ -99,23 +99,23 @@ public class CSceneChange : MonoBehaviour {
 		if (faderen == null) {
 			// The fade quad is looked up lazily and starts fully transparent.
 			faderen = fadego.transform.FindChild ("Trans").GetComponent<Renderer> ();
-			Color ccf = faderen.material.color;
-			ccf.a = 0;
-			faderen.material.SetColor ("_Color", ccf);
+			Color fadeColor = faderen.material.color;
+			fadeColor.a = 0;
+			faderen.material.SetColor ("_Color", fadeColor);
 
 		}
 		//暗転してる時はここで描画してる
 		if (isFadeFlag) {
-			Color a = faderen.material.color;
+			Color fadeColor = faderen.material.color;
 
 			//うまく塗りつぶせないからここで調整
 			if(fadeAlpha*256 >= 59){
-				a.a = 0.46875f;
+				fadeColor.a = 0.46875f;
 
 			}else{
-				a.a = fadeAlpha;
+				fadeColor.a = fadeAlpha;
 			}
-			faderen.material.SetColor ("_Color", a);
+			faderen.material.SetColor ("_Color", fadeColor);
 		}
 		//シーンが読み切った時の処理
 		if( !isLoadCompleteFlag ){

@@ -5,7 +5,7 @@ public static class SCENE_LISTExt
 	public static string GetSceneName (this SCENE_LIST value)
 	{
 		// The order must match the SCENE_LIST values, because the enum value is used as the index.
-		string[] filePaths =
+		string[] sceneNames =
 		{
 			"TitleScene",
 			"GameScene",
@@ -13,6 +13,6 @@ public static class SCENE_LISTExt
 			"StageSelect",
 			"TutorialScene"
 		};
-		return filePaths [(int)value];
+		return sceneNames [(int)value];
 	}
 }

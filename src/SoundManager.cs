@@ -109,13 +109,13 @@ public class SoundManager : MonoBehaviour {
 			//SEを重ねて鳴らす。
 			if (transform.childCount < MAX_CORUTINE) {
 				
-				GameObject playkey = new GameObject ("SE Coroutine");
-				playkey.AddComponent<AudioSource> ();
-				playkey.AddComponent<AudioCoroutine> ();
+				GameObject oneShot = new GameObject ("SE Coroutine");
+				oneShot.AddComponent<AudioSource> ();
+				oneShot.AddComponent<AudioCoroutine> ();
 				// Each one-shot object destroys itself when its clip ends, which frees room under
 				// the limit.
-				playkey.transform.parent = go.transform;
-				playkey.GetComponent<AudioCoroutine>().PlayAudio(info.clip);
+				oneShot.transform.parent = go.transform;
+				oneShot.GetComponent<AudioCoroutine>().PlayAudio(info.clip);
 
 				
 			}
