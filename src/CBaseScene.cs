@@ -31,8 +31,7 @@ public abstract class CBaseScene : MonoBehaviour
     public string GetNowSceneName()
     {
 
-        string SceneName = Application.loadedLevelName;
-        return SceneName;
+        return Application.loadedLevelName;
     }
 
     public abstract string GetNextScene();
