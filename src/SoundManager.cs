@@ -58,7 +58,7 @@ public class SoundManager : MonoBehaviour {
 				BGMChannel.AddComponent<AudioCliper> ();
 				BGMChannel.transform.parent = go.transform;
 				//読み込める音源に制限をかけてる。
-				for (int i = 0; i < 31; i++) {
+				for (int i = 0; i < (int)AUDIO_LIST.AUDIO_END; i++) {
 					audioClips.Add( new AudioClipInfo(i));
 				}
 			}
