@@ -45,8 +45,8 @@ public class CPadManeger : MonoBehaviour {
             //インスタンスがなければ作成
             if (m_instance == null) {
                 // GameObjectを作成してInstanceを割り当てる
-                GameObject obj = new GameObject("CPadManeger");
-                m_instance = obj.AddComponent<CPadManeger>();
+                GameObject managerObject = new GameObject("CPadManeger");
+                m_instance = managerObject.AddComponent<CPadManeger>();
                 // シーン遷移で破棄されないように設定
                 DontDestroyOnLoad(m_instance);
             }
@@ -71,12 +71,12 @@ public class CPadManeger : MonoBehaviour {
     }
 
     private void SetPadName() {
-        string[] name = Input.GetJoystickNames();
+        string[] joystickNames = Input.GetJoystickNames();
         padData.isXboxOne = false;
-        for (int i = 0; i < name.Length; i++) {
+        for (int i = 0; i < joystickNames.Length; i++) {
             // Any name containing "Xbox One" switches the d-pad to the DPadX_One/DPadY_One axes.
-            if (name[i].IndexOf("Xbox One") >= 0) {
-                padData.JoyStickName = name[i];
+            if (joystickNames[i].IndexOf("Xbox One") >= 0) {
+                padData.JoyStickName = joystickNames[i];
                 padData.isXboxOne = true;
             }
         }

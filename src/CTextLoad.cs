@@ -23,13 +23,13 @@ public class CTextLoad
         //ファイルをロードしてます。
         TextAsset csvFie = Resources.Load(filePath) as TextAsset;
         // If the resource is not found, the cast gives null and this line throws.
-        string s = csvFie.text;
+        string csvText = csvFie.text;
 
         //「'\r','\n'」分割する時のオプション
         StringSplitOptions op = StringSplitOptions.RemoveEmptyEntries;
 
         //分割文字列を指定し、パースします（改行で分割）
-        string[] lines = s.Split(new char[2] { '\r', '\n' }, op);
+        string[] lines = csvText.Split(new char[2] { '\r', '\n' }, op);
 
         //','で分割したい
         char[] splits = new char[1] { ',' };
@@ -52,8 +52,8 @@ public class CTextLoad
             {
                 // Blank lines are dropped, and the column count comes from the first line. A
                 // shorter later row throws, and each value must fit in a byte (0 to 255).
-                String[] word = lines[i].Split(splits, op);
-                csvArray[i,j] = byte.Parse(word[j]);
+                String[] values = lines[i].Split(splits, op);
+                csvArray[i,j] = byte.Parse(values[j]);
             }
         }
 

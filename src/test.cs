@@ -2,16 +2,16 @@ using UnityEngine;
 
 public class test : MonoBehaviour
 {
-    private Renderer r;
+    private Renderer m_renderer;
 
     private Color m_col;
 	// Use this for initialization
 	void Start ()
     {
-        r = GetComponent<Renderer>();
-        r.material.EnableKeyword("_EMISSION");
+        m_renderer = GetComponent<Renderer>();
+        m_renderer.material.EnableKeyword("_EMISSION");
         // The start emission is restored whenever A is released.
-        m_col = r.material.GetColor("_EmissionColor");
+        m_col = m_renderer.material.GetColor("_EmissionColor");
 	}
 	
 	// Update is called once per frame
@@ -20,11 +20,11 @@ public class test : MonoBehaviour
         // Emission goes black while A is held.
         if (CPadManeger.GetPress(PadButton.A))
         {
-            r.material.SetColor("_EmissionColor", new Color(0, 0, 0));
+            m_renderer.material.SetColor("_EmissionColor", new Color(0, 0, 0));
         }
         else
         {
-            r.material.SetColor("_EmissionColor", m_col);
+            m_renderer.material.SetColor("_EmissionColor", m_col);
         }
 
         // The arrow keys change the colour that comes back after release.
