@@ -266,31 +266,28 @@ public class CPadManeger : MonoBehaviour {
         return Input.GetButton("Button" + button);
     }
     public static bool GetRepeat(PadButton button) {
-        bool ON = true;
         PadData P = CPadManeger.Instance.padData;
 
         if (CSceneChange.Instance.isFadeFlag) {
             return false;
         }
 
-        return (P.Repeat[(int)button] == ON);
+        return P.Repeat[(int)button];
     }
     public static bool GetPress(PadButton button) {
-        bool ON = true;
         PadData P = CPadManeger.Instance.padData;
 
         if (CSceneChange.Instance.isFadeFlag) {
             return false;
         }
 
-        return (P.Now[(int)button] == ON);
+        return P.Now[(int)button];
     }
 
     /// <summary>
     /// True only on the first frame a button is down.
     /// </summary>
     public static bool GetTrigger(PadButton button) {
-        bool ON = true;
         PadData P = CPadManeger.Instance.padData;
 
         if (CSceneChange.Instance.isFadeFlag) {
@@ -298,6 +295,6 @@ public class CPadManeger : MonoBehaviour {
         }
 
         return ((!P.Prev[(int)button])
-                && (P.Now[(int)button] == ON));
+                && P.Now[(int)button]);
     }
 }

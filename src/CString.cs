@@ -5,7 +5,6 @@ public class CString {
     {
         // Pads with leading zeros to at least degit digits: (7, 3) gives "007", (-5, 3) gives
         // "-005"; longer numbers are not cut, so (1234, 2) gives "1234".
-        string str = string.Format("{0:D" + degit.ToString() + "}", num);
-        return str;
+        return string.Format("{0:D" + degit.ToString() + "}", num);
     }
 }
