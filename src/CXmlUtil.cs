@@ -27,7 +27,7 @@ public class CXmlUtil
 		using (StringReader textReader = new StringReader(CXmlUtil.ResourcesToTextAsset(filename).text))
 		{
 			XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
-			result = (T)((object)xmlSerializer.Deserialize(textReader));
+			result = (T)xmlSerializer.Deserialize(textReader);
 		}
 		return result;
 	}
