@@ -33,7 +33,7 @@ public class CControoller : MonoBehaviour
     }
 
     /// <summary>
-    /// Values index m_crossCursor; Neutral must stay 0 because Update treats state 0 as idle.
+    /// Values index m_crossCursor.
     /// </summary>
     enum ECrossCuror
     {
@@ -311,7 +311,7 @@ public class CControoller : MonoBehaviour
         for (int i = 0; i < (int)EButtonIndex.IndexMax; i++)
         {
             // State 0 is Neutral; neutral and held-forever buttons are not counted down.
-            if (m_buttonState[i] != 0 && m_isInfinity[i]==false)
+            if (m_buttonState[i] != EButtonState.Neutral && m_isInfinity[i]==false)
             {
                 //値が0より大きいか
                 if (m_pushTime[i] > 0)
@@ -327,7 +327,7 @@ public class CControoller : MonoBehaviour
             }
         }
 
-        if (m_crossCursorState != 0 && m_cursorInfinity == false)
+        if (m_crossCursorState != ECrossCuror.Neutral && m_cursorInfinity == false)
         {
             //値が0より大きいか
             if (m_cursorPushTime > 0)
