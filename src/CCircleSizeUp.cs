@@ -15,18 +15,18 @@ public class CCircleSizeUp : MonoBehaviour
     private float sizeMin;
     [SerializeField]
     private float sizeMax;
-    Renderer circleRenderer;
+    Renderer m_renderer;
     private int life = 240;
     [SerializeField]
     private float firstpower;
     // Use this for initialization
     void Start()
     {
-        circleRenderer = gameObject.GetComponent<Renderer>();
+        m_renderer = gameObject.GetComponent<Renderer>();
         // The emission keyword has to be enabled before _EmissionColor has any visible effect.
-        // Accessing circleRenderer.material gives each circle its own material instance.
-        circleRenderer.material.EnableKeyword("_EMISSION");
-        circleRenderer.material.SetColor("_EmissionColor", m_firstcolor * firstpower);
+        // Accessing m_renderer.material gives each circle its own material instance.
+        m_renderer.material.EnableKeyword("_EMISSION");
+        m_renderer.material.SetColor("_EmissionColor", m_firstcolor * firstpower);
         size.z = 1;
     }
 
@@ -41,7 +41,7 @@ public class CCircleSizeUp : MonoBehaviour
         transform.localScale = size;
         size.x += 0.0005f;
         size.y += 0.0005f;
-        circleRenderer.material.SetColor("_EmissionColor", emissionColor*emissionPower);
+        m_renderer.material.SetColor("_EmissionColor", emissionColor*emissionPower);
         if (timer < life)
         {
             timer++;
@@ -50,7 +50,7 @@ public class CCircleSizeUp : MonoBehaviour
         {
             // The object is destroyed one frame after timer reaches life, so the fade finishes at
             // fully dark. Its own material instance goes with it.
-            Destroy(circleRenderer.material);
+            Destroy(m_renderer.material);
             Destroy(gameObject);
         }
     }

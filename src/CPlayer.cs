@@ -285,8 +285,7 @@ public class CPlayer : MonoBehaviour
             }
             else
             {
-                // Demo key bits map as 2 up, 8 left, 4 down, 16 right. These are not the same bit
-                // values the trigger mask uses for the same directions.
+                // Demo key bits map as 2 up, 8 left, 4 down, 16 right, the same bits as the trigger mask.
                 if ((demokey & (int)DEMOKEYCODE.UP) != 0) oldKey[0, 0] |= KeyCode.W;
                 if ((demokey & (int)DEMOKEYCODE.LEFT) != 0) oldKey[1, 0] |= KeyCode.A;
                 if ((demokey & (int)DEMOKEYCODE.DOWN) != 0) oldKey[2, 0] |= KeyCode.S;
